@@ -1,0 +1,450 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Windows.Forms;
+using ComponentFactory.Krypton.Toolkit;
+using BandObjectLib;
+using AlviTor.Licensing;
+using AlviTor.Properties;
+using AlviTor.Browsers;
+using vbAccelerator.Components.ImageList;
+using ShellLib;
+using CodeProject.SystemHotkey;
+using Bestcode.MathParser;
+using App.Browsers;
+using Timer = System.Windows.Forms.Timer;
+using Application = System.Windows.Forms.Application;
+using MenuItem = System.Windows.Forms.MenuItem;
+using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
+using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
+using Size = System.Drawing.Size;
+using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
+using ToolStripSeparator = System.Windows.Forms.ToolStripSeparator;
+using Resources = App.Browsers.Resources;
+
+namespace AlviTor {
+[Guid("9F1411FE-697A-4345-B2FB-16E187F4B95F"), BandObjectAttribute("TalvaBex Address Bar", BandObjectStyle.TaskbarToolBar, HelpText = "TalvaBex Address Bar"), ComVisible(true)]
+public partial class AlviTor : BandObject {
+	private const int DropDownDelay = 25;
+
+	private const int ItemHeight = 22;
+
+	private bool isInitialized;
+
+	private BackgroundWorker backgroundWorker;
+
+	private Image emptySheetIcon;
+
+	private string[] keywords;
+
+	private MathParser mathParser;
+
+	private SysImageList sysImageList;
+
+	private FavIconList favIconList;
+
+	private bool isBusy;
+
+	internal LicenseVerification licenseVerification;
+
+	private static ContextMenuStrip contextMenuStrip;
+
+	private static ContextMenu contextMenu;
+
+	private Dictionary<string, string> caseInsensitiveMap;
+
+	private ShellAutoComplete autoComplete;
+
+	private SystemHotkey systemHotkey;
+
+	private ToolTip toolTip;
+
+	public KryptonUltraComboBox kryptonComboBoxAddressBar;
+
+	public ButtonSpecAny btnGo;
+
+	public ButtonSpecAny btnOptions;
+
+	private IContainer components;
+
+	private List<BaseBrowser> browsers;
+
+	private KryptonContextMenuItems contextMenuItems;
+
+	private ButtonSpecAny clearButtonSpec;
+
+	public Timer timerPopulateComboBoxDropDown;
+
+	private BackgroundWorker dropDownWorker;
+
+	public KryptonPalette kryptonPalette;
+
+	private BackgroundWorker populateWorker;
+
+	public Timer timerCheckForUpdates;
+
+	private BackgroundWorker loadWorker;
+
+	private bool firstRunChecked;
+
+	private bool historyListOpenedFromGlobalHotkey;
+
+	[DllImport("shell32.dll", EntryPoint = "SHGetSpecialFolderPath")]
+	private static extern bool SHGetSpecialFolderPath(IntPtr hwndOwner, [Out] StringBuilder lpszPath, int nFolder, bool fCreate);
+
+	private System.DateTime lastDropDownTime = System.DateTime.Now;
+
+	private IntPtr comboBoxHandle = IntPtr.Zero;
+
+	public AlviTor() {
+		try {
+			this.sysImageList = new SysImageList(SysImageListSize.smallIcons);
+			this.favIconList = new FavIconList();
+			this.licenseVerification = new LicenseVerification(StringTable.Get(10770));
+			this.caseInsensitiveMap = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
+			this.keywords = new string[]
+			{
+				StringTable.Get(10809),
+				StringTable.Get(1755),
+				StringTable.Get(3827),
+				StringTable.Get(3276),
+				StringTable.Get(10812),
+				StringTable.Get(10815),
+				StringTable.Get(10818),
+				StringTable.Get(10821),
+				StringTable.Get(10826),
+				StringTable.Get(10831)
+			};
+			AppDomain.CurrentDomain.UnhandledException += this.HandleUnhandledException;
+			Application.ThreadException += this.HandleThreadExceptions;
+			base.IntegralSize = new Size(1, 1);
+			Assembly assembly = Assembly.GetExecutingAssembly();
+			Version version = assembly.GetName().Version;
+			string text = version.ToString();
+			if (Settings.Default.ApplicationVersion != version.ToString()) {
+				Settings.Default.Upgrade();
+				Settings.Default.ApplicationVersion = text;
+				Settings.Default.Save();
+			}
+			try {
+				NotFoundPromptChoice notFoundPromptChoice = Settings.Default.NotFoundPromptChoice;
+				if (string.IsNullOrEmpty(Settings.Default.NotFoundPromptChoice.ToString())) {
+					Settings.Default.NotFoundPromptChoice = NotFoundPromptChoice.Search;
+				}
+			}
+			catch (Exception) {
+				Settings.Default.NotFoundPromptChoice = NotFoundPromptChoice.Search;
+			}
+			try {
+				BookmarksAndHistoryChoice bookmarksAndHistoryChoice = Settings.Default.BookmarksAndHistoryChoice;
+				if (string.IsNullOrEmpty(Settings.Default.BookmarksAndHistoryChoice.ToString())) {
+					Settings.Default.BookmarksAndHistoryChoice = BookmarksAndHistoryChoice.BookmarksAndHistory;
+				}
+			}
+			catch (Exception) {
+				Settings.Default.BookmarksAndHistoryChoice = BookmarksAndHistoryChoice.BookmarksAndHistory;
+			}
+			Application.EnableVisualStyles();
+			this.InitializeComponent();
+			if (!Settings.Default.IsProTrialExpired) {
+				Settings.Default.SettingChanging += this.OnSettingChanging;
+			}
+			this.ApplyUpdateCheckSetting();
+			this.kryptonComboBoxAddressBar.IntegralHeight = true;
+			this.clearButtonSpec.Image = this.GetPathIcon(string.Empty, false);
+			this.comboBoxHandle = this.kryptonComboBoxAddressBar.ComboBox.Handle;
+			this.LoadCustomButtonImages();
+			try {
+				this.kryptonComboBoxAddressBar.ResetPalette();
+				this.kryptonComboBoxAddressBar.ResetPaletteMode();
+				PaletteMode palette = Settings.Default.Palette;
+				if (palette == PaletteMode.Custom && Settings.Default.CustomPalettePath != null && File.Exists(Settings.Default.CustomPalettePath) && Utility.IsPro(this.licenseVerification)) {
+					KryptonPalette customPalette = Utility.LoadPalette(Settings.Default.CustomPalettePath);
+					if (customPalette != null) {
+						this.kryptonComboBoxAddressBar.Palette = customPalette;
+					}
+					else {
+						Settings.Default.Palette = PaletteMode.Office2007Silver;
+						this.kryptonComboBoxAddressBar.PaletteMode = PaletteMode.Office2007Silver;
+					}
+				}
+				else if (Settings.Default.Palette == PaletteMode.Global) {
+					Settings.Default.Palette = PaletteMode.Office2007Silver;
+					this.kryptonComboBoxAddressBar.PaletteMode = PaletteMode.Office2007Silver;
+				}
+			}
+			catch (Exception) {
+				Settings.Default.Palette = PaletteMode.Office2007Silver;
+				this.kryptonComboBoxAddressBar.PaletteMode = PaletteMode.Office2007Silver;
+			}
+			this.Refresh();
+			this.LoadKeywords();
+			this.kryptonComboBoxAddressBar.LostFocus += this.OnAddressBarLostFocus;
+			this.kryptonComboBoxAddressBar.GotFocus += this.KryptonComboBoxAddressBar_GotFocus;
+			this.kryptonComboBoxAddressBar.Focus();
+			Font contentLongTextFont = this.kryptonPalette.GetContentLongTextFont(PaletteContentStyle.ButtonPanel, PaletteState.Normal);
+			this.kryptonComboBoxAddressBar.StateCommon.Item.Content.LongText.Font = new Font(contentLongTextFont.Name, contentLongTextFont.SizeInPoints, FontStyle.Bold);
+			this.btnGo.Checked = ButtonCheckState.NotCheckButton;
+			this.btnOptions.Checked = ButtonCheckState.NotCheckButton;
+			this.clearButtonSpec.Checked = ButtonCheckState.NotCheckButton;
+		}
+		catch (ConfigurationErrorsException ex) {
+			try {
+				Utility.LogException(StringTable.Get(10836), ex, true);
+				string filename = ((ConfigurationErrorsException)ex.InnerException).Filename;
+				MessageDialog.Show(StringTable.Get(10963), StringTable.Get(11639), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				Utility.HandleCorruptConfig(filename);
+			}
+			catch (Exception ex2) {
+				Utility.LogException(StringTable.Get(11722), ex2, true);
+			}
+		}
+		catch (Exception ex) {
+			Utility.LogException(StringTable.Get(11872), ex, true);
+			Application.Exit();
+		}
+		this.UpdateContextMenu();
+		if (Utility.IsOSVistaOrGreater()) {
+			this.ContextMenu = this.GetContextMenu();
+		}
+		else {
+			this.ContextMenuStrip = this.GetContextMenuStrip();
+		}
+	}
+
+	public bool HistoryListOpenedFromGlobalHotkey {
+		get {
+			return this.historyListOpenedFromGlobalHotkey;
+		}
+		set {
+			this.historyListOpenedFromGlobalHotkey = value;
+		}
+	}
+
+	public Image EmptySheetIcon {
+		get {
+			if (this.emptySheetIcon == null) {
+				try {
+					this.emptySheetIcon = Utility.LoadImageResource(StringTable.Get(761));
+				}
+				catch {
+				}
+			}
+			return this.emptySheetIcon;
+		}
+		set {
+			this.emptySheetIcon = value;
+		}
+	}
+
+	private void ApplyUpdateCheckSetting() {
+		bool checkForUpdates = Settings.Default.CheckForUpdates;
+		if (checkForUpdates) {
+			this.timerCheckForUpdates.Enabled = true;
+		}
+		else {
+			this.timerCheckForUpdates.Enabled = false;
+		}
+	}
+
+	private void OnSettingChanging(object sender, SettingChangingEventArgs e) {
+		string settingName = e.SettingName;
+		int num = string.Compare(settingName, StringTable.Get(780), true);
+		if (num == 0) {
+			bool flag = (bool)Settings.Default.PropertyValues[settingName].PropertyValue;
+			bool flag2 = !flag && (bool)e.NewValue;
+			if (flag2) {
+				Settings.Default.SettingChanging -= this.OnSettingChanging;
+				try {
+					MessageDialog.Show(StringTable.Get(815), StringTable.Get(1223));
+					Utility.ApplySettingChange();
+				}
+				catch {
+				}
+			}
+		}
+	}
+
+	private void OnFirstMouseEnter(object sender, EventArgs e) {
+		this.MouseEnter -= this.OnFirstMouseEnter;
+		bool firstRunPro = Settings.Default.FirstRunPro;
+		if (firstRunPro) {
+			bool flag = Utility.IsPro(this.licenseVerification);
+			if (!flag) {
+				bool flag2 = !Settings.Default.IsProTrialExpired;
+				if (flag2) {
+					Settings.Default.FirstRunPro = false;
+					Settings.Default.Save();
+					this.ShowConfigurationForm(true, false);
+				}
+			}
+		}
+		this.CheckForUpdatesIfDue();
+	}
+
+	public void LoadCustomButtonImages() {
+		bool flag = Utility.IsPro(this.licenseVerification);
+		if (flag) {
+			bool flag2 = !string.IsNullOrEmpty(Settings.Default.GoImagePath);
+			if (flag2) {
+				try {
+					bool flag3 = File.Exists(Settings.Default.GoImagePath);
+					if (flag3) {
+						Image image = Image.FromFile(Settings.Default.GoImagePath);
+						this.btnGo.Image = image;
+					}
+				}
+				catch {
+					this.btnGo.Image = Resources.forward;
+				}
+			}
+			else {
+				this.btnGo.Image = Resources.forward;
+			}
+			bool flag4 = !string.IsNullOrEmpty(Settings.Default.OptionsImagePath);
+			if (flag4) {
+				try {
+					bool flag5 = File.Exists(Settings.Default.OptionsImagePath);
+					if (flag5) {
+						Image image2 = Image.FromFile(Settings.Default.OptionsImagePath);
+						this.btnOptions.Image = image2;
+					}
+				}
+				catch {
+					this.btnOptions.Image = Resources.advanced;
+				}
+			}
+			else {
+				this.btnOptions.Image = Resources.advanced;
+			}
+		}
+	}
+
+	private void OnAddressBarLostFocus(object sender, EventArgs e) {
+		this.timerPopulateComboBoxDropDown.Enabled = true;
+		this.kryptonComboBoxAddressBar.Select(0, 0);
+	}
+
+	public ContextMenu GetContextMenu() {
+		return contextMenu;
+	}
+
+	public ContextMenuStrip GetContextMenuStrip() {
+		return contextMenuStrip;
+	}
+
+	public void UpdateContextMenu() {
+		Dictionary<string, MainContextMenu> menuItems = new Dictionary<string, MainContextMenu>();
+		bool flag = Utility.IsPro(this.licenseVerification);
+		if (!flag) {
+			bool flag2 = this.licenseVerification.IsExpired();
+			if (flag2) {
+				menuItems.Add(StringTable.Get(1300), MainContextMenu.ProTrialExpired);
+			}
+			else {
+				menuItems.Add(StringTable.Get(1379), MainContextMenu.StartProTrial);
+			}
+			menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
+		}
+		bool flag3 = Utility.CanUpgrade(this.licenseVerification);
+		if (flag3) {
+			menuItems.Add(StringTable.Get(1426), MainContextMenu.Upgrade);
+			menuItems.Add(StringTable.Get(1497), MainContextMenu.Activate);
+			menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
+		}
+		menuItems.Add(StringTable.Get(1564), MainContextMenu.Update);
+		menuItems.Add(StringTable.Get(1601), MainContextMenu.Options);
+		menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
+		bool enableGlobalShortcutKey = Settings.Default.EnableGlobalShortcutKey;
+		if (enableGlobalShortcutKey) {
+			menuItems.Add(StringTable.Get(1618), MainContextMenu.Hotkey);
+		}
+		else {
+			menuItems.Add(StringTable.Get(1663), MainContextMenu.Hotkey);
+		}
+		menuItems.Add(StringTable.Get(1706), MainContextMenu.RefreshHistory);
+		bool flag4 = Utility.IsOSVistaOrGreater();
+		if (flag4) {
+			bool flag5 = contextMenu == null;
+			if (flag5) {
+				contextMenu = new ContextMenu();
+			}
+			contextMenu.MenuItems.Clear();
+			using (Dictionary<string, MainContextMenu>.KeyCollection.Enumerator enumerator = menuItems.Keys.GetEnumerator()) {
+				while (enumerator.MoveNext()) {
+					string key = enumerator.Current;
+					MainContextMenu mainContextMenu;
+					bool flag6 = menuItems.TryGetValue(key, out mainContextMenu);
+					MenuItem menuItem = new MenuItem();
+					bool flag7 = mainContextMenu == MainContextMenu.Separator;
+					if (flag7) {
+						menuItem.Text = StringTable.Get(1755);
+					}
+					else {
+						menuItem.Text = key;
+					}
+					menuItem.Tag = mainContextMenu;
+					menuItem.Click += this.SmallContextMenuItem_Click;
+					int num = contextMenu.MenuItems.Add(menuItem);
+				}
+				return;
+			}
+		}
+		bool flag8 = contextMenuStrip == null;
+		if (flag8) {
+			contextMenuStrip = new ContextMenuStrip();
+		}
+		contextMenuStrip.Items.Clear();
+		using (Dictionary<string, MainContextMenu>.KeyCollection.Enumerator enumerator = menuItems.Keys.GetEnumerator()) {
+			while (enumerator.MoveNext()) {
+				string key = enumerator.Current;
+				MainContextMenu mainContextMenu;
+				bool flag9 = menuItems.TryGetValue(key, out mainContextMenu);
+				bool flag10 = mainContextMenu == MainContextMenu.Separator;
+				if (flag10) {
+					contextMenuStrip.Items.Add(new ToolStripSeparator());
+				}
+				else {
+					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
+					toolStripMenuItem.Text = key;
+					toolStripMenuItem.Tag = mainContextMenu;
+					toolStripMenuItem.Click += this.SmallContextMenuItem_Click;
+					switch (mainContextMenu) {
+					case MainContextMenu.Activate:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1758));
+						break;
+					case MainContextMenu.Hotkey:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1773));
+						break;
+					case MainContextMenu.Options:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1792));
+						break;
+					case MainContextMenu.ProTrialExpired:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1817));
+						break;
+					case MainContextMenu.StartProTrial:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1834));
+						break;
+					case MainContextMenu.RefreshHistory:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1861));
+						break;
+					case MainContextMenu.Update:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1896));
+						break;
+					case MainContextMenu.Upgrade:
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1923));
+						break;
+					}
+					int num2 = contextMenuStrip.Items.Add(toolStripMenuItem);
+				}
+			}
+		}
+	}
+}
+}
