@@ -28,20 +28,20 @@ namespace AlviTor
                 //Return an internet icon if this item is an internet path.
                 if (string.Compare(path, Resources.InternetPathName, true) == 0)
                 {
-                    return Utility.GetImageResource("Icon_InternetGlobe");
+                    return Utility.LoadImageResource("Icon_InternetGlobe");
                 }
 
                 //Return the connected icon for the local machine.
                 if (path.Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
                     path == "127.0.0.1")
                 {
-                    return Utility.GetImageResource("Icon_Connected");
+                    return Utility.LoadImageResource("Icon_Connected");
                 }
 
                 //Return the network icon if this is an ip address.
-                if (IsIPAddress(path))
+                if (Utility.IsIPAddress(path))
                 {
-                    return Utility.GetImageResource("Icon_Lan");
+                    return Utility.LoadImageResource("Icon_Lan");
                 }
             }
             catch
@@ -80,11 +80,11 @@ namespace AlviTor
                             {
                                 if (Utility.IsOSVistaOrGreater())
                                 {
-                                    return Utility.GetImageResource("Icon_NetworkConnections");
+                                    return Utility.LoadImageResource("Icon_NetworkConnections");
                                 }
                                 else
                                 {
-                                    return Utility.GetImageResource("Icon_MyNetworkPlaces");
+                                    return Utility.LoadImageResource("Icon_MyNetworkPlaces");
                                 }
                             }
                         }
@@ -93,11 +93,11 @@ namespace AlviTor
                         {
                             if (Utility.IsOSVistaOrGreater())
                             {
-                                return Utility.GetImageResource("Icon_Computer");
+                                return Utility.LoadImageResource("Icon_Computer");
                             }
                             else
                             {
-                                return Utility.GetImageResource("Icon_ShellFsFolder");
+                                return Utility.LoadImageResource("Icon_ShellFsFolder");
                             }
                         }
                     }
@@ -204,7 +204,7 @@ namespace AlviTor
             }
 
             if (!(Properties.Settings.Default.BookmarksAndHistoryChoice == BookmarksAndHistoryChoice.Bookmarks &&
-                Utility.IsPRO(licenseVerification)) &&
+                Utility.IsPro(licenseVerification)) &&
                 Properties.Settings.Default.MABHistory)
             {
                 using (PerformanceTester perform = new PerformanceTester("Queue_Up_History_Bookmarks"))
@@ -304,12 +304,12 @@ namespace AlviTor
 
                         //Add only history or only bookmarks when that is chosen, otherwise both.
                         if (Properties.Settings.Default.BookmarksAndHistoryChoice == BookmarksAndHistoryChoice.History &&
-                            Utility.IsPRO(licenseVerification))
+                            Utility.IsPro(licenseVerification))
                         {
                             itemsPrepared.AddRange(fox.ItemsHistory.Keys);
                         }
                         else if (Properties.Settings.Default.BookmarksAndHistoryChoice == BookmarksAndHistoryChoice.Bookmarks &&
-                            Utility.IsPRO(licenseVerification))
+                            Utility.IsPro(licenseVerification))
                         {
                             itemsPrepared.AddRange(fox.ItemsBookmarks.Keys);
                         }

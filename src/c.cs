@@ -26,7 +26,7 @@ using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using Size = System.Drawing.Size;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
 using ToolStripSeparator = System.Windows.Forms.ToolStripSeparator;
-using Resources = App.Browsers.Resources;
+using Resources = AlviTor.Properties.Resources;
 
 namespace AlviTor {
 [Guid("9F1411FE-697A-4345-B2FB-16E187F4B95F"), BandObjectAttribute("TalvaBex Address Bar", BandObjectStyle.TaskbarToolBar, HelpText = "TalvaBex Address Bar"), ComVisible(true)]
@@ -104,22 +104,23 @@ public partial class AlviTor : BandObject {
 
 	public AlviTor() {
 		try {
+			AssemblyLoader.RegisterResourceResolver();
 			this.sysImageList = new SysImageList(SysImageListSize.smallIcons);
 			this.favIconList = new FavIconList();
-			this.licenseVerification = new LicenseVerification(StringTable.Get(10770));
+			this.licenseVerification = new LicenseVerification(StringTable.GetString(10770));
 			this.caseInsensitiveMap = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 			this.keywords = new string[]
 			{
-				StringTable.Get(10809),
-				StringTable.Get(1755),
-				StringTable.Get(3827),
-				StringTable.Get(3276),
-				StringTable.Get(10812),
-				StringTable.Get(10815),
-				StringTable.Get(10818),
-				StringTable.Get(10821),
-				StringTable.Get(10826),
-				StringTable.Get(10831)
+				StringTable.GetString(10809),
+				StringTable.GetString(1755),
+				StringTable.GetString(3827),
+				StringTable.GetString(3276),
+				StringTable.GetString(10812),
+				StringTable.GetString(10815),
+				StringTable.GetString(10818),
+				StringTable.GetString(10821),
+				StringTable.GetString(10826),
+				StringTable.GetString(10831)
 			};
 			AppDomain.CurrentDomain.UnhandledException += this.HandleUnhandledException;
 			Application.ThreadException += this.HandleThreadExceptions;
@@ -152,6 +153,10 @@ public partial class AlviTor : BandObject {
 			}
 			Application.EnableVisualStyles();
 			this.InitializeComponent();
+			KeyboardInfo.StartTracking();
+			this.SetupBaseBrowsers();
+			this.SetupAutoCompleteCollection();
+			this.RegisterHotKey();
 			if (!Settings.Default.IsProTrialExpired) {
 				Settings.Default.SettingChanging += this.OnSettingChanging;
 			}
@@ -196,17 +201,17 @@ public partial class AlviTor : BandObject {
 		}
 		catch (ConfigurationErrorsException ex) {
 			try {
-				Utility.LogException(StringTable.Get(10836), ex, true);
+				Utility.LogException(StringTable.GetString(10836), ex, true);
 				string filename = ((ConfigurationErrorsException)ex.InnerException).Filename;
-				MessageDialog.Show(StringTable.Get(10963), StringTable.Get(11639), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageDialog.Show(StringTable.GetString(10963), StringTable.GetString(11639), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				Utility.HandleCorruptConfig(filename);
 			}
 			catch (Exception ex2) {
-				Utility.LogException(StringTable.Get(11722), ex2, true);
+				Utility.LogException(StringTable.GetString(11722), ex2, true);
 			}
 		}
 		catch (Exception ex) {
-			Utility.LogException(StringTable.Get(11872), ex, true);
+			Utility.LogException(StringTable.GetString(11872), ex, true);
 			Application.Exit();
 		}
 		this.UpdateContextMenu();
@@ -231,7 +236,7 @@ public partial class AlviTor : BandObject {
 		get {
 			if (this.emptySheetIcon == null) {
 				try {
-					this.emptySheetIcon = Utility.LoadImageResource(StringTable.Get(761));
+					this.emptySheetIcon = Utility.LoadImageResource(StringTable.GetString(761));
 				}
 				catch {
 				}
@@ -255,14 +260,14 @@ public partial class AlviTor : BandObject {
 
 	private void OnSettingChanging(object sender, SettingChangingEventArgs e) {
 		string settingName = e.SettingName;
-		int num = string.Compare(settingName, StringTable.Get(780), true);
+		int num = string.Compare(settingName, StringTable.GetString(780), true);
 		if (num == 0) {
 			bool flag = (bool)Settings.Default.PropertyValues[settingName].PropertyValue;
 			bool flag2 = !flag && (bool)e.NewValue;
 			if (flag2) {
 				Settings.Default.SettingChanging -= this.OnSettingChanging;
 				try {
-					MessageDialog.Show(StringTable.Get(815), StringTable.Get(1223));
+					MessageDialog.Show(StringTable.GetString(815), StringTable.GetString(1223));
 					Utility.ApplySettingChange();
 				}
 				catch {
@@ -345,30 +350,30 @@ public partial class AlviTor : BandObject {
 		if (!flag) {
 			bool flag2 = this.licenseVerification.IsExpired();
 			if (flag2) {
-				menuItems.Add(StringTable.Get(1300), MainContextMenu.ProTrialExpired);
+				menuItems.Add(StringTable.GetString(1300), MainContextMenu.ProTrialExpired);
 			}
 			else {
-				menuItems.Add(StringTable.Get(1379), MainContextMenu.StartProTrial);
+				menuItems.Add(StringTable.GetString(1379), MainContextMenu.StartProTrial);
 			}
 			menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
 		}
 		bool flag3 = Utility.CanUpgrade(this.licenseVerification);
 		if (flag3) {
-			menuItems.Add(StringTable.Get(1426), MainContextMenu.Upgrade);
-			menuItems.Add(StringTable.Get(1497), MainContextMenu.Activate);
+			menuItems.Add(StringTable.GetString(1426), MainContextMenu.Upgrade);
+			menuItems.Add(StringTable.GetString(1497), MainContextMenu.Activate);
 			menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
 		}
-		menuItems.Add(StringTable.Get(1564), MainContextMenu.Update);
-		menuItems.Add(StringTable.Get(1601), MainContextMenu.Options);
+		menuItems.Add(StringTable.GetString(1564), MainContextMenu.Update);
+		menuItems.Add(StringTable.GetString(1601), MainContextMenu.Options);
 		menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
 		bool enableGlobalShortcutKey = Settings.Default.EnableGlobalShortcutKey;
 		if (enableGlobalShortcutKey) {
-			menuItems.Add(StringTable.Get(1618), MainContextMenu.Hotkey);
+			menuItems.Add(StringTable.GetString(1618), MainContextMenu.Hotkey);
 		}
 		else {
-			menuItems.Add(StringTable.Get(1663), MainContextMenu.Hotkey);
+			menuItems.Add(StringTable.GetString(1663), MainContextMenu.Hotkey);
 		}
-		menuItems.Add(StringTable.Get(1706), MainContextMenu.RefreshHistory);
+		menuItems.Add(StringTable.GetString(1706), MainContextMenu.RefreshHistory);
 		bool flag4 = Utility.IsOSVistaOrGreater();
 		if (flag4) {
 			bool flag5 = contextMenu == null;
@@ -384,7 +389,7 @@ public partial class AlviTor : BandObject {
 					MenuItem menuItem = new MenuItem();
 					bool flag7 = mainContextMenu == MainContextMenu.Separator;
 					if (flag7) {
-						menuItem.Text = StringTable.Get(1755);
+						menuItem.Text = StringTable.GetString(1755);
 					}
 					else {
 						menuItem.Text = key;
@@ -417,28 +422,28 @@ public partial class AlviTor : BandObject {
 					toolStripMenuItem.Click += this.SmallContextMenuItem_Click;
 					switch (mainContextMenu) {
 					case MainContextMenu.Activate:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1758));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1758));
 						break;
 					case MainContextMenu.Hotkey:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1773));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1773));
 						break;
 					case MainContextMenu.Options:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1792));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1792));
 						break;
 					case MainContextMenu.ProTrialExpired:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1817));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1817));
 						break;
 					case MainContextMenu.StartProTrial:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1834));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1834));
 						break;
 					case MainContextMenu.RefreshHistory:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1861));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1861));
 						break;
 					case MainContextMenu.Update:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1896));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1896));
 						break;
 					case MainContextMenu.Upgrade:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.Get(1923));
+						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1923));
 						break;
 					}
 					int num2 = contextMenuStrip.Items.Add(toolStripMenuItem);

@@ -20,18 +20,18 @@ namespace AlviTor
                     if (Properties.Settings.Default.ShowNotFoundPrompt)
                     {
                         Dictionary<string, string> buttons = new Dictionary<string, string>();
-                        buttons.Add(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(61798), StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66466));
-                        buttons.Add(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(61811), StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66481));
-                        buttons.Add(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(61372), StringTable.cc4608aaecfba811eb5d781eb8cac60bb(31043));
-                        string text = StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66514) + urlToLoad
-                            + StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66557) + urlToLoad
-                            + StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66624) + urlToLoad
-                            + StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66657);
+                        buttons.Add(StringTable.GetString(61798), StringTable.GetString(66466));
+                        buttons.Add(StringTable.GetString(61811), StringTable.GetString(66481));
+                        buttons.Add(StringTable.GetString(61372), StringTable.GetString(31043));
+                        string text = StringTable.GetString(66514) + urlToLoad
+                            + StringTable.GetString(66557) + urlToLoad
+                            + StringTable.GetString(66624) + urlToLoad
+                            + StringTable.GetString(66657);
                         string defaultButton = Properties.Settings.Default.NotFoundPromptChoice == NotFoundPromptChoice.TextSearchWithEverything
-                            ? StringTable.cc4608aaecfba811eb5d781eb8cac60bb(61798)
-                            : StringTable.cc4608aaecfba811eb5d781eb8cac60bb(61811);
+                            ? StringTable.GetString(61798)
+                            : StringTable.GetString(61811);
 
-                        DialogResult response = MessageDialog.Show(text, StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66740), buttons, defaultButton, MessageBoxIcon.Question);
+                        DialogResult response = MessageDialog.Show(text, StringTable.GetString(66740), buttons, defaultButton, MessageBoxIcon.Question);
                         if (response == DialogResult.Yes)
                         {
                             displayDialog = true;
@@ -66,16 +66,16 @@ namespace AlviTor
                     if (displayDialog)
                     {
                         string displayString = string.Empty;
-                        urlToLoad = AlviTor.c6d12b73aecc0a6b448e6ccc31bc3861f(urlToLoad, ref displayString);
-                        Utility.cd3e6d92a579876ed45b7e1d229588d17(urlToLoad);
-                        Owner.c9afe92bac7de88f5fb986833b72286a6(displayString, urlToLoad, URLType.TextSearch, Properties.Settings.Default.SearchDisplay == DataGridCommandSearch.DisplayOverwriteStoreSearchCommand ? DisplayCommand.DisplayOverwriteCommandStoreSearchCommand : DisplayCommand.DisplayFullCommandStoreFullCommand);
+                        urlToLoad = AlviTor.BuildEverythingSearch(urlToLoad, ref displayString);
+                        Utility.OpenWebpage(urlToLoad);
+                        Owner.AddStringToAutoCompleteCollection(displayString, urlToLoad, URLType.TextSearch, Properties.Settings.Default.SearchDisplay == SearchDisplay.DisplayOverwriteStoreSearchCommand ? DisplayCommand.DisplayOverwriteCommandStoreSearchCommand : DisplayCommand.DisplayFullCommandStoreFullCommand);
                     }
                     else if (showQuestionMark)
                     {
-                        this.urlToLoad = StringTable.cc4608aaecfba811eb5d781eb8cac60bb(4482) + urlToLoad
-                            + (urlToLoad.EndsWith(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(3276)) ? string.Empty : StringTable.cc4608aaecfba811eb5d781eb8cac60bb(3276));
-                        Utility.cd3e6d92a579876ed45b7e1d229588d17(urlToLoad);
-                        Owner.c9afe92bac7de88f5fb986833b72286a6(urlToLoad, urlToLoad, URLType.Url, DisplayCommand.DisplayFullCommandStoreFullCommand);
+                        this.urlToLoad = StringTable.GetString(4482) + urlToLoad
+                            + (urlToLoad.EndsWith(StringTable.GetString(3276)) ? string.Empty : StringTable.GetString(3276));
+                        Utility.OpenWebpage(urlToLoad);
+                        Owner.AddStringToAutoCompleteCollection(urlToLoad, urlToLoad, URLType.Url, DisplayCommand.DisplayFullCommandStoreFullCommand);
                     }
                     else
                     {
@@ -84,7 +84,7 @@ namespace AlviTor
                 }
                 catch (Exception error)
                 {
-                    Utility.LogException(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(66813), error);
+                    Utility.LogException(StringTable.GetString(66813), error);
                 }
             }
 
@@ -93,8 +93,8 @@ namespace AlviTor
                 try
                 {
                     Owner.kryptonComboBoxAddressBar.Text = urlToLoad;
-                    Owner.c7fa7aa6a2dcdde535811ed0c16889063();
-                    Owner.clearButtonSpec.Image = Utility.cf18ff5420af0ba1f81b4feeff281c777(StringTable.cc4608aaecfba811eb5d781eb8cac60bb(761));
+                    Owner.RaiseKeyPressed();
+                    Owner.clearButtonSpec.Image = Utility.LoadImageResource(StringTable.GetString(761));
                 }
                 catch (Exception)
                 {

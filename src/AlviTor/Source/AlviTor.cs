@@ -263,7 +263,7 @@ namespace AlviTor
 				}
 
 				Utility.ExecuteFile(path, newWindow);
-				AddToHistory(command, path, URLType.Path, global::AlviTor.Properties.Settings.Default.SearchDisplay == SearchDisplay.HideCommand ? DisplayCommand.DisplayLongCommandStoreLongCommand : DisplayCommand.DisplayShortCommandStoreShortCommand);
+				AddStringToAutoCompleteCollection(command, path, URLType.Path, global::AlviTor.Properties.Settings.Default.SearchDisplay == SearchDisplay.HideCommand ? DisplayCommand.DisplayLongCommandStoreLongCommand : DisplayCommand.DisplayShortCommandStoreShortCommand);
 				result = true;
 
 			}
@@ -325,7 +325,7 @@ namespace AlviTor
 					try
 					{
 						Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-						AddToHistory(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+						AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 					}
 					catch
 					{
@@ -334,7 +334,7 @@ namespace AlviTor
 							path = originalStr;
 							originalStr = SplitCommand(ref path, ref SearchDisplayType, ref ArgumentType, Arguments.RegEx);
 							Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-							AddToHistory(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+							AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 
 						}
 						catch
@@ -342,7 +342,7 @@ namespace AlviTor
 							path = originalStr;
 							originalStr = SplitCommand(ref path, ref SearchDisplayType, ref ArgumentType, Arguments.Executable);
 							Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-							AddToHistory(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+							AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 						}
 					}
 

@@ -159,7 +159,7 @@ namespace AlviTor
                     {
                         string FileName = String.Empty;
                         string CommandArguments = String.Empty;
-                        string FullCommand = GetNextArgumentFromString(ref Path, ref FileName, ref CommandArguments, Arguments.FirstSpace);
+                        string FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.FirstSpace);
 
                         try
                         {
@@ -170,13 +170,13 @@ namespace AlviTor
                             try
                             {
                                 Path = FullCommand;
-                                FullCommand = GetNextArgumentFromString(ref Path, ref FileName, ref CommandArguments, Arguments.RegEx);
+                                FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.RegEx);
                                 Utility.ExecuteProcess(FileName.Trim(), CommandArguments, fShowErrorMessages);
                             }
                             catch
                             {
                                 Path = FullCommand;
-                                FullCommand = GetNextArgumentFromString(ref Path, ref FileName, ref CommandArguments, Arguments.Executable);
+                                FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.Executable);
                                 Utility.ExecuteProcess(FileName.Trim(), CommandArguments, fShowErrorMessages);
                            }
                         }

@@ -19,7 +19,7 @@ namespace App.Browsers
         public FirefoxBrowser()
         {
             this.ExecutablePath = this.GetExecutablePath();
-            this.BrowserType = StringTable.Get(66003);
+            this.BrowserType = StringTable.GetString(66003);
             this.QuickPlacesLocation = GetFirefoxProfilesPath();
             this._fileDateSizeChecker = new FileWriteTracker(QuickPlacesLocation);
             Populate();
@@ -95,22 +95,22 @@ namespace App.Browsers
         private void PopulateHistoryFromQuickPlaces()
         {
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine(StringTable.Get(65454));
-            sb.AppendLine(StringTable.Get(65503));
-            sb.AppendLine(StringTable.Get(65574));
-            sb.AppendLine(StringTable.Get(65730));
-            sb.AppendLine(StringTable.Get(65825));
+            sb.AppendLine(StringTable.GetString(65454));
+            sb.AppendLine(StringTable.GetString(65503));
+            sb.AppendLine(StringTable.GetString(65574));
+            sb.AppendLine(StringTable.GetString(65730));
+            sb.AppendLine(StringTable.GetString(65825));
             CallSQLiteQuery(sb.ToString(), QuickPlacesLocation, false);
         }
 
         protected override string GetExecutablePath()
         {
             string resolvedPath = string.Empty;
-            string fileName = StringTable.Get(62718);
+            string fileName = StringTable.GetString(62718);
             try
             {
                 string localAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-                resolvedPath = System.IO.Path.Combine(localAppDataPath, StringTable.Get(62739));
+                resolvedPath = System.IO.Path.Combine(localAppDataPath, StringTable.GetString(62739));
                 if (Directory.Exists(resolvedPath) && !string.IsNullOrEmpty(fileName))
                 {
                     resolvedPath = Path.Combine(resolvedPath, fileName);

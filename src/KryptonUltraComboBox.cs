@@ -1,0 +1,11 @@
+namespace AlviTor
+{
+    using ComponentFactory.Krypton.Toolkit;
+
+    /// <summary>
+    /// The address bar control.
+    /// </summary>
+    public class KryptonUltraComboBox : KryptonComboBox
+    {
+    }
+}
