@@ -48,7 +48,7 @@ namespace AlviTor
             this.timerCheckForUpdates = new Timer(this.components);
             this.backgroundWorker = new BackgroundWorker();
             this.dropDownWorker = new BackgroundWorker();
-            this.populateWorker = new BackgroundWorker();
+            this.populateWorker = this.backgroundWorker;
             this.loadWorker = new BackgroundWorker();
             this.toolTip = new ToolTip(this.components);
             this.systemHotkey = new SystemHotkey(this.components);

@@ -456,9 +456,14 @@ namespace AlviTor
             List<string> items = new List<string>();
 
             //Get items from folders.
-            items.AddRange(GetFolderEntryNames(new DirectoryInfo(
-                Environment.GetFolderPath(Environment.SpecialFolder.StartMenu))));
-            items.AddRange(GetFolderEntryNames(new DirectoryInfo(GetSecondaryFolderPath())));
+            foreach (string folder in new string[] { Environment.GetFolderPath(Environment.SpecialFolder.StartMenu), GetSecondaryFolderPath() })
+            {
+                //Mono has no start menu folders.
+                if (folder.Length > 0)
+                {
+                    items.AddRange(GetFolderEntryNames(new DirectoryInfo(folder)));
+                }
+            }
 
             return items;
         }

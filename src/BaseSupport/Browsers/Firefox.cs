@@ -81,13 +81,13 @@ namespace App.Browsers
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("SELECT * FROM moz_places p JOIN (SELECT b.fk, places_root, parent, title AS title1, ");
             sb.AppendLine("    (SELECT title FROM moz_bookmarks bn WHERE b.parent = bn.id) title2, ");
-            sb.AppendLine("    (SELECT title FROM moz_bookmarks bn WHERE b.grandparent = bn.id) title3, ");
-            sb.AppendLine("     (SELECT title FROM moz_bookmarks bn WHERE b.greatgrandparent = bn.id) title4 ");
+            sb.AppendLine("    (SELECT title FROM moz_bookmarks bn WHERE d.grandparent = bn.id) title3, ");
+            sb.AppendLine("     (SELECT title FROM moz_bookmarks bn WHERE d.greatgrandparent = bn.id) title4 ");
             sb.AppendLine("    FROM moz_bookmarks b ");
             sb.AppendLine("    JOIN( SELECT bn.id, bn.parent AS grandparent, bn1.parent AS greatgrandparent, ");
-            sb.AppendLine("     (SELECT root_name FROM moz_bookmarks_roots mbr WHERE mbr.folder_id = b.id LIMIT 1) places_root ");
+            sb.AppendLine("     (SELECT root_name FROM moz_bookmarks_roots mbr WHERE mbr.folder_id = bn.id LIMIT 1) places_root ");
             sb.AppendLine("   FROM moz_bookmarks bn");
-            sb.AppendLine("    JOIN moz_bookmarks bn1 ON bn.parent = bn1.id) b ON b.id = p.fk ORDER BY (visit_count + typed) DESC) j ");
+            sb.AppendLine("    JOIN moz_bookmarks bn1 ON bn.parent = bn1.id) d ON d.id = b.parent) j ");
             sb.AppendLine("   ON (p.id = j.fk) WHERE url LIKE 'http%' OR url LIKE 'ftp%' OR url LIKE 'file:///%'");
             CallSQLiteQuery(sb.ToString(), QuickPlacesLocation, true);
         }
