@@ -52,6 +52,7 @@ namespace AlviTor
             this.loadWorker = new BackgroundWorker();
             this.toolTip = new ToolTip(this.components);
             this.systemHotkey = new SystemHotkey(this.components);
+            this.systemHotkey.Pressed += new EventHandler(this.OnGlobalHotkeyPressed);
             this.SuspendLayout();
             //
             // clearButtonSpec

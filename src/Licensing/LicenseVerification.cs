@@ -1,5 +1,10 @@
 namespace AlviTor.Licensing
 {
+    using System;
+    using System.IO;
+    using System.Net;
+    using global::AlviTor.Properties;
+
     /// <summary>
     /// The licence of the address bar.
     /// </summary>
@@ -27,7 +32,7 @@ namespace AlviTor.Licensing
 
         public string RegisteredToForAboutDialog
         {
-            get { return "Registered to: Free License"; }
+            get { return "Registered to: " + this.LicenseStatus() + " License"; }
         }
 
         public LicenseType LicenseStatus()
@@ -38,6 +43,28 @@ namespace AlviTor.Licensing
         public bool IsExpired()
         {
             return Properties.Settings.Default.IsProTrialExpired;
+        }
+
+        /// <summary>
+        /// Asks the licence server for the action (a trial, an activation, an upgrade) and returns its answer.
+        /// No key is made from it: the licence stays as it is.
+        /// </summary>
+        public string Request(string action)
+        {
+            using (WebClient client = new WebClient())
+            {
+                try
+                {
+                    return client.UploadString(Settings.Default.LicenseAddress, "product=" + Uri.EscapeDataString(this.product) + "&action=" + action);
+                }
+                catch (WebException ex)
+                {
+                    using (WebResponse response = ex.Response)
+                    {
+                        return response == null ? ex.Message : new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    }
+                }
+            }
         }
     }
 }

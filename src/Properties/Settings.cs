@@ -13,6 +13,19 @@ namespace AlviTor.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Saves the settings; each value is set first, as Mono writes a value still at its default empty.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsPropertyValue value in this.PropertyValues)
+            {
+                value.PropertyValue = value.PropertyValue;
+            }
+
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationVersion
@@ -158,6 +171,14 @@ namespace AlviTor.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8152/alvitor/license")]
+        public string LicenseAddress
+        {
+            get { return ((string)(this["LicenseAddress"])); }
+            set { this["LicenseAddress"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool MABHistory
         {
@@ -227,6 +248,14 @@ namespace AlviTor.Properties
         {
             get { return ((string)(this["ProxyUserName"])); }
             set { this["ProxyUserName"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8152/alvitor/purchase")]
+        public string PurchaseAddress
+        {
+            get { return ((string)(this["PurchaseAddress"])); }
+            set { this["PurchaseAddress"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
