@@ -1,5 +1,6 @@
 namespace AlviTor
 {
+    using System;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
@@ -21,19 +22,19 @@ namespace AlviTor
             this.MinimizeBox = false;
             this.MaximizeBox = false;
             this.ShowInTaskbar = false;
-            this.AutoSize = true;
-            this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            this.Padding = new Padding(12);
 
-            Label label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(420, 0), Dock = DockStyle.Fill, Padding = new Padding(8) };
-            this.buttonPanel = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, AutoSize = true };
-            this.Controls.Add(label);
             Icon image = GetIcon(icon);
+            int left = image != null ? 56 : 12;
             if (image != null)
             {
-                this.Controls.Add(new PictureBox { Image = image.ToBitmap(), SizeMode = PictureBoxSizeMode.AutoSize, Dock = DockStyle.Left });
+                this.Controls.Add(new PictureBox { Image = image.ToBitmap(), SizeMode = PictureBoxSizeMode.AutoSize, Location = new Point(12, 12) });
             }
 
+            Label label = new Label { Text = text, Location = new Point(left, 12) };
+            label.Size = TextRenderer.MeasureText(text, label.Font, new Size(420, 0), TextFormatFlags.WordBreak) + new Size(8, 8);
+            this.Controls.Add(label);
+            this.buttonPanel = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Bottom, Height = 40, Padding = new Padding(6) };
+            this.ClientSize = new Size(Math.Max(label.Right + 12, 320), Math.Max(label.Bottom, 44) + 12 + this.buttonPanel.Height);
             this.Controls.Add(this.buttonPanel);
         }
 
