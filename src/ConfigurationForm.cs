@@ -269,6 +269,7 @@ namespace AlviTor
             Settings.Default.IsRegisteredForUpdateForm = isRegisteredForUpdateForm;
             Settings.Default.FirstRunPro = firstRunPro;
             Settings.Default.Donated = donated;
+            Settings.Default.Save();
 
             // refresh the controls
             this.UpdateNumberCombo.SelectedIndex = Settings.Default.CheckForUpdateNumberInt;
@@ -286,6 +287,7 @@ namespace AlviTor
 
             LoadPaletteList();
             LoadCustomButtonImages();
+            ReloadSettings();
         }
 
         /// <summary>

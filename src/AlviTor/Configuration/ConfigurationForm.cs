@@ -1,5 +1,7 @@
 using ComponentFactory.Krypton.Toolkit;
+using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using global::AlviTor;
@@ -29,16 +31,16 @@ namespace AlviTor
         private KryptonRadioButton kryptonRadioButton2;
         private KryptonCheckBox kryptonCheckBox2;
         private KryptonHeaderGroup kryptonHeaderGroup2;
-        private KryptonRadioButton kryptonRadioButton3;
-        private KryptonRadioButton kryptonRadioButton4;
-        private KryptonRadioButton kryptonRadioButton5;
+        private KryptonRadioButton FirstChoiceRadio;
+        private KryptonRadioButton SecondChoiceRadio;
+        private KryptonRadioButton ThirdChoiceRadio;
         private KryptonLabel kryptonLabel1;
         private KryptonLabel kryptonLabel2;
         private KryptonTextBox kryptonTextBox1;
         private KryptonLabel kryptonLabel3;
         private KryptonButton kryptonButton3;
-        private KryptonComboBox kryptonComboBox1;
-        private KryptonComboBox kryptonComboBox2;
+        private KryptonComboBox UpdateNumberCombo;
+        private KryptonComboBox UpdateTimeframeCombo;
         private KryptonCheckBox kryptonCheckBox3;
         private KryptonCheckBox kryptonCheckBox4;
         private KryptonCheckBox kryptonCheckBox5;
@@ -63,7 +65,7 @@ namespace AlviTor
         private KryptonUltraComboBox kryptonUltraComboBox1;
         private KryptonCheckBox kryptonCheckBox8;
         private KryptonCheckBox kryptonCheckBox9;
-        private KryptonComboBox kryptonComboBox3;
+        private KryptonComboBox PaletteComboBox;
         private KryptonLabel kryptonLabel5;
         private KryptonPage kryptonPage6;
         private KryptonHeaderGroup kryptonHeaderGroup3;
@@ -153,15 +155,15 @@ namespace AlviTor
         private KryptonButton kryptonButton14;
         private KryptonButton kryptonButton15;
         private KryptonLabel kryptonLabel15;
-        private KryptonTextBox kryptonTextBox4;
+        private KryptonTextBox NameTextBox;
         private ButtonSpecAny buttonSpecAny4;
-        private KryptonTextBox kryptonTextBox5;
+        private KryptonTextBox ValueTextBox;
         private ButtonSpecAny buttonSpecAny5;
         private KryptonLabel kryptonLabel16;
         private KryptonButton kryptonButton16;
         private KryptonButton kryptonButton17;
         private KryptonButton kryptonButton18;
-        private KryptonDataGridView kryptonDataGridView1;
+        private KryptonDataGridView EntriesGrid;
         private KryptonDataGridViewTextBoxColumn kryptonDataGridViewTextBoxColumn3;
         private KryptonDataGridViewTextBoxColumn kryptonDataGridViewTextBoxColumn4;
         private KryptonHeaderGroup kryptonHeaderGroup8;
@@ -185,13 +187,13 @@ namespace AlviTor
         private KryptonCommand kryptonCommand8;
         private ButtonSpecHeaderGroup buttonSpecHeaderGroup9;
         private KryptonCommand kryptonCommand9;
-        private KryptonSplitContainer kryptonSplitContainer3;
-        private KryptonHeaderGroup kryptonHeaderGroup10;
-        private KryptonButton kryptonButton21;
+        private KryptonSplitContainer LicenseSplitter;
+        private KryptonHeaderGroup LicenseHeaderGroup;
+        private KryptonButton PurchaseButton;
         private KryptonButton kryptonButton22;
         private KryptonButton kryptonButton23;
         private TableLayoutPanel tableLayoutPanel7;
-        private KryptonLabel kryptonLabel20;
+        private KryptonLabel RegisteredToLabel;
         private KryptonLabel kryptonLabel21;
         private KryptonLabel kryptonLabel22;
         private KryptonLabel kryptonLabel23;
@@ -234,21 +236,171 @@ namespace AlviTor
         private KryptonTextBox kryptonTextBox16;
         private KryptonLabel kryptonLabel32;
         private KryptonLabel kryptonLabel33;
-        private KryptonTextBox kryptonTextBox17;
+        private KryptonTextBox ProxyPasswordTextBox;
         private TableLayoutPanel tableLayoutPanel10;
         private KryptonRadioButton kryptonRadioButton9;
         private KryptonRadioButton kryptonRadioButton10;
         private KryptonRadioButton kryptonRadioButton11;
-        private KryptonNumericUpDown kryptonNumericUpDown1;
+        private KryptonNumericUpDown ProxyPortNumeric;
         private KryptonButton kryptonButton25;
         private ButtonSpecHeaderGroup buttonSpecHeaderGroup13;
         private bool settingsLoaded;
         private int selectedPageIndex;
-        private ConfigurationForm.ShowThePrintDialogEventHandler showThePrintDialogHandler;
+        private ConfigurationForm.ShowThePrintDialogEventHandler printDialogHandler;
         private AlviTor addressBar;
         private List<BaseBrowser> browsers;
-        private LicenseVerification licenseVerification;
+        private LicenseVerification License;
         private bool licenseChecked;
         private bool settingsChanged;
+        private KryptonComboBox DecimalsComboBox;
+        private KryptonComboBox DisplayAnswerCombo;
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.toolTip = new ToolTip(this.components);
+            this.printDocument1 = new PrintDocument();
+            this.printDocument1.PrintPage += new PrintPageEventHandler(this.HandlePrintPage);
+            this.kryptonNavigator1 = new KryptonNavigator { Dock = DockStyle.Fill, Multiline = true };
+            //
+            // licence
+            //
+            this.PurchaseButton = new KryptonButton { Text = "Purchase Pro", AutoSize = true };
+            this.RegisteredToLabel = new KryptonLabel();
+            this.LicenseHeaderGroup = new KryptonHeaderGroup { Dock = DockStyle.Fill };
+            this.LicenseHeaderGroup.ValuesPrimary.Heading = "Licence";
+            this.LicenseHeaderGroup.Panel.Controls.Add(this.RegisteredToLabel);
+            this.LicenseSplitter = new KryptonSplitContainer { Size = new Size(460, 160), Orientation = Orientation.Horizontal, SplitterDistance = 40 };
+            this.LicenseSplitter.Panel1.Controls.Add(this.PurchaseButton);
+            this.LicenseSplitter.Panel2.Controls.Add(this.LicenseHeaderGroup);
+            this.AddPage("Licence", this.LicenseSplitter);
+            //
+            // appearance: the colour scheme, the preview bar and the custom images (Pro)
+            //
+            this.PaletteComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
+            this.btnOptions = new ButtonSpecAny { ToolTipTitle = "Options" };
+            this.btnGo = new ButtonSpecAny { ToolTipTitle = "Go" };
+            this.clearButtonSpec = new ButtonSpecAny { ToolTipTitle = "Item" };
+            this.kryptonComboBoxAddressBarPreview = new KryptonUltraComboBox { Width = 300, Text = "Preview" };
+            this.kryptonComboBoxAddressBarPreview.ButtonSpecs.AddRange(new ButtonSpecAny[] { this.btnOptions, this.btnGo, this.clearButtonSpec });
+            this.kryptonTextBox6 = new KryptonTextBox { Width = 300 };
+            this.kryptonTextBox7 = new KryptonTextBox { Width = 300 };
+            this.AddPage("Appearance", new KryptonLabel { Text = "Colour scheme:" }, this.PaletteComboBox, new KryptonLabel { Text = "Preview:" }, this.kryptonComboBoxAddressBarPreview,
+                new KryptonLabel { Text = "Go button image (Pro):" }, this.kryptonTextBox6, new KryptonLabel { Text = "Options button image (Pro):" }, this.kryptonTextBox7);
+            //
+            // keywords
+            //
+            this.kryptonDataGridViewTextBoxColumn3 = new KryptonDataGridViewTextBoxColumn { HeaderText = "Name" };
+            this.kryptonDataGridViewTextBoxColumn4 = new KryptonDataGridViewTextBoxColumn { HeaderText = "Value" };
+            this.EntriesGrid = new KryptonDataGridView { Size = new Size(460, 150), AllowUserToAddRows = false, ReadOnly = true, MultiSelect = false, RowHeadersVisible = false,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+            this.EntriesGrid.Columns.AddRange(new DataGridViewColumn[] { this.kryptonDataGridViewTextBoxColumn3, this.kryptonDataGridViewTextBoxColumn4 });
+            this.buttonSpecAny4 = new ButtonSpecAny { ToolTipTitle = "Clear" };
+            this.buttonSpecAny4.Click += new EventHandler(this.ClearNameTextBox);
+            this.NameTextBox = new KryptonTextBox { Width = 300 };
+            this.NameTextBox.ButtonSpecs.Add(this.buttonSpecAny4);
+            this.buttonSpecAny5 = new ButtonSpecAny { ToolTipTitle = "Clear" };
+            this.buttonSpecAny5.Click += new EventHandler(this.ClearValueTextBox);
+            this.ValueTextBox = new KryptonTextBox { Width = 460 };
+            this.ValueTextBox.ButtonSpecs.Add(this.buttonSpecAny5);
+            this.kryptonButton14 = new KryptonButton { Text = "Save" };
+            this.kryptonButton14.Click += new EventHandler(this.SaveEntryClick);
+            this.kryptonButton15 = new KryptonButton { Text = "Print" };
+            this.kryptonButton15.Click += new EventHandler(this.PrintButtonClick);
+            this.AddPage("Keywords", this.EntriesGrid, new KryptonLabel { Text = "Name:" }, this.NameTextBox,
+                new KryptonLabel { Text = "Value (%s stands for the search text):" }, this.ValueTextBox, this.kryptonButton14, this.kryptonButton15);
+            //
+            // updates
+            //
+            this.kryptonCheckBox1 = new KryptonCheckBox { Text = "Check for updates" };
+            this.UpdateNumberCombo = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            this.UpdateNumberCombo.Items.AddRange(new object[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "15", "20", "25", "30" });
+            this.UpdateTimeframeCombo = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            this.UpdateTimeframeCombo.Items.AddRange(new object[] { "Days", "Weeks", "Months" });
+            this.AddPage("Updates", this.kryptonCheckBox1, new KryptonLabel { Text = "Every:" }, this.UpdateNumberCombo, this.UpdateTimeframeCombo);
+            //
+            // proxy
+            //
+            this.kryptonTextBox15 = new KryptonTextBox { Width = 300 };
+            this.ProxyPortNumeric = new KryptonNumericUpDown { Maximum = 65535 };
+            this.kryptonTextBox16 = new KryptonTextBox { Width = 300 };
+            this.ProxyPasswordTextBox = new KryptonTextBox { Width = 300, PasswordChar = '*' };
+            this.AddPage("Proxy", new KryptonLabel { Text = "Host:" }, this.kryptonTextBox15, new KryptonLabel { Text = "Port:" }, this.ProxyPortNumeric,
+                new KryptonLabel { Text = "User name:" }, this.kryptonTextBox16, new KryptonLabel { Text = "Password:" }, this.ProxyPasswordTextBox);
+            //
+            // calculator
+            //
+            this.DecimalsComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+            this.DecimalsComboBox.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" });
+            this.DisplayAnswerCombo = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 300 };
+            this.DisplayAnswerCombo.Items.AddRange(new object[] { "The answer only", "The expression and the answer" });
+            this.AddPage("Calculator", new KryptonLabel { Text = "Number of decimals:" }, this.DecimalsComboBox, new KryptonLabel { Text = "Display:" }, this.DisplayAnswerCombo);
+            //
+            // when nothing is found
+            //
+            this.kryptonCheckBox2 = new KryptonCheckBox { Text = "Ask what to do" };
+            this.FirstChoiceRadio = new KryptonRadioButton { Text = "Search this computer with Everything" };
+            this.SecondChoiceRadio = new KryptonRadioButton { Text = "Search the web" };
+            this.ThirdChoiceRadio = new KryptonRadioButton { Text = "Return to the address bar" };
+            this.AddPage("Not Found", this.kryptonCheckBox2, new KryptonLabel { Text = "Otherwise, or as the default answer:" }, this.FirstChoiceRadio, this.SecondChoiceRadio, this.ThirdChoiceRadio);
+            //
+            // bookmarks and history (Pro)
+            //
+            this.kryptonRadioButton6 = new KryptonRadioButton { Text = "Bookmarks" };
+            this.kryptonRadioButton7 = new KryptonRadioButton { Text = "History" };
+            this.kryptonRadioButton8 = new KryptonRadioButton { Text = "Bookmarks and history" };
+            this.AddPage("Bookmarks", new KryptonLabel { Text = "The drop-down lists the browsers' (Pro):" }, this.kryptonRadioButton6, this.kryptonRadioButton7, this.kryptonRadioButton8);
+            //
+            // start menu, hotkey, run as administrator
+            //
+            this.kryptonCheckBox3 = new KryptonCheckBox { Text = "List the start menu's links" };
+            this.AddPage("Start Menu", this.kryptonCheckBox3);
+            this.kryptonCheckBox4 = new KryptonCheckBox { Text = "Enable the global hotkey" };
+            this.hkControl1 = new HotkeyControl { Width = 200 };
+            this.AddPage("Hotkey", this.kryptonCheckBox4, this.hkControl1);
+            this.kryptonCheckBox5 = new KryptonCheckBox { Text = "Ctrl+Shift+Enter runs as administrator without asking" };
+            this.AddPage("Administrator", this.kryptonCheckBox5);
+            //
+            // buttons
+            //
+            this.kryptonButton1 = new KryptonButton { Text = "OK" };
+            this.kryptonButton1.Click += new EventHandler(this.OkButtonClick);
+            this.kryptonButton2 = new KryptonButton { Text = "Cancel" };
+            this.kryptonButton2.Click += new EventHandler(this.CancelButtonClick);
+            this.kryptonButton3 = new KryptonButton { Text = "Help" };
+            this.kryptonButton3.Click += new EventHandler(this.OpenHelpPage);
+            this.kryptonButton4 = new KryptonButton { Text = "Reset" };
+            this.kryptonButton4.Click += new EventHandler(this.ConfirmAndResetSettings);
+            this.kryptonButton5 = new KryptonButton { Text = "Reload" };
+            this.kryptonButton5.Click += new EventHandler(this.OnReloadRequested);
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
+            buttons.Controls.AddRange(new Control[] { this.kryptonButton2, this.kryptonButton1, this.kryptonButton3, this.kryptonButton5, this.kryptonButton4 });
+            //
+            // ConfigurationForm
+            //
+            this.Controls.Add(this.kryptonNavigator1);
+            this.Controls.Add(buttons);
+            this.ClientSize = new Size(520, 440);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.KeyPreview = true;
+            this.KeyDown += new KeyEventHandler(this.HandleEscapeKey);
+            this.Text = "TalvaBex Address Bar Options";
+        }
+
+        /// <summary>
+        /// Adds a navigator page that shows the controls from top to bottom.
+        /// </summary>
+        private void AddPage(string text, params Control[] controls)
+        {
+            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true, Padding = new Padding(8) };
+            panel.Controls.AddRange(controls);
+            KryptonPage page = new KryptonPage { Text = text };
+            page.Controls.Add(panel);
+            this.kryptonNavigator1.TabPages.Add(page);
+        }
     }
 }
