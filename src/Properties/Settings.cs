@@ -13,6 +13,31 @@ namespace AlviTor.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Takes the settings of the earlier version. Mono keeps one settings file for all versions, and its own
+        /// Upgrade blanks every setting there, so under Mono there is nothing to take.
+        /// </summary>
+        public new void Upgrade()
+        {
+            if (global::System.Type.GetType("Mono.Runtime") == null)
+            {
+                base.Upgrade();
+            }
+        }
+
+        /// <summary>
+        /// Saves the settings. Mono writes a setting that still holds its default value as blank, so each is set first.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsPropertyValue value in this.PropertyValues)
+            {
+                value.PropertyValue = value.PropertyValue;
+            }
+
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string ApplicationVersion
@@ -107,6 +132,14 @@ namespace AlviTor.Properties
         {
             get { return ((bool)(this["EnabledRunAsAdministrator"])); }
             set { this["EnabledRunAsAdministrator"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8160/?search=%s")]
+        public string EverythingSearchAddress
+        {
+            get { return ((string)(this["EverythingSearchAddress"])); }
+            set { this["EverythingSearchAddress"] = value; }
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
