@@ -137,7 +137,7 @@ namespace AlviTor
         internal static bool IsURL(string text)
         {
             Uri uri;
-            return Uri.TryCreate(text, UriKind.Absolute, out uri) && uri.IsFile;
+            return text.StartsWith("file:", StringComparison.OrdinalIgnoreCase) && Uri.TryCreate(text, UriKind.Absolute, out uri) && uri.IsFile;
         }
 
         /// <summary>

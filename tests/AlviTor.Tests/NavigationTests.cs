@@ -30,7 +30,7 @@ namespace AlviTor.Tests
         public NavigationTests()
         {
             Directory.CreateDirectory(Path.Combine(this.dir, "bin"));
-            foreach (string name in new[] { "bin/xdg-open", "bin/firefox", "bin/prog", "my tool.sh", "my prog" })
+            foreach (string name in new[] { "bin/xdg-open", "bin/firefox", "bin/prog", "bin/my tool.sh", "my prog" })
             {
                 File.WriteAllText(Path.Combine(this.dir, name), "#!/bin/sh\necho \"" + Path.GetFileName(name) + " $*\" >> " + this.dir + "/started.txt\n");
             }
@@ -82,12 +82,12 @@ namespace AlviTor.Tests
         }
 
         [Theory]
-        [InlineData("bin/prog one two", "prog one two")]
+        [InlineData("prog one two", "prog one two")]
         [InlineData("my tool.sh one", "my tool.sh one")]
-        [InlineData("my prog one", "my prog one")]
+        [InlineData("~/my prog one", "my prog one")]
         public void ProgramStartsWithItsArguments(string command, string started)
         {
-            this.Open(Path.Combine(this.dir, command));
+            this.Open(command.Replace("~", this.dir));
             Assert.True(this.Started(started));
         }
 
