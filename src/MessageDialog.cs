@@ -3,6 +3,7 @@ namespace AlviTor
     using System;
     using System.Collections.Generic;
     using System.Drawing;
+    using System.Linq;
     using System.Windows.Forms;
     using ComponentFactory.Krypton.Toolkit;
 
@@ -68,7 +69,7 @@ namespace AlviTor
                     index++;
                 }
 
-                return dialog.ShowDialog();
+                return dialog.ShowModal();
             }
         }
 
@@ -110,7 +111,7 @@ namespace AlviTor
                 }
 
                 KryptonMessageBoxEx.DialogResultSaveResponse response = new KryptonMessageBoxEx.DialogResultSaveResponse();
-                response.DialogResultEx = dialog.ShowDialog();
+                response.DialogResultEx = dialog.ShowModal();
                 return response;
             }
         }
@@ -130,6 +131,16 @@ namespace AlviTor
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// Shows the dialog on the thread of the application's windows, also when asked from another thread,
+        /// as Mono's windows go wrong when a second thread runs a message loop.
+        /// </summary>
+        private DialogResult ShowModal()
+        {
+            Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form != this);
+            return window != null && window.InvokeRequired ? (DialogResult)window.Invoke(new Func<DialogResult>(this.ShowDialog)) : this.ShowDialog();
         }
 
         private void AddButton(string text, DialogResult result, bool isDefault, string toolTipText)

@@ -150,16 +150,16 @@ namespace AlviTor.Tests
         {
             Settings.Default.ShowNotFoundPrompt = prompt;
             Settings.Default.NotFoundPromptChoice = choice;
-            this.Open("zq nothing");
-            MessageDialog dialog = null;
-            Assert.Equal(prompt, TestHost.Pump(() => (dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(d => d.Visible)) != null, prompt ? 10000 : 500));
-            if (prompt)
+            string seen = null;
+            using (TestHost.AnswerNextMessage(DialogResult.Yes, text => seen = text))
             {
-                Assert.Contains("\"zq nothing\" was not found", string.Join("\n", dialog.Controls.OfType<Label>().Select(label => label.Text)));
-                dialog.Invoke(new MethodInvoker(() => dialog.DialogResult = DialogResult.Yes));
+                this.Open("zq nothing");
+                Assert.True(this.Started(started));
             }
 
-            Assert.True(this.Started(started));
+            Assert.Equal(prompt, seen != null && seen.Contains("\"zq nothing\" was not found"));
+            Dictionary<string, string> history = (Dictionary<string, string>)typeof(AlviTor).GetField("caseInsensitiveMap", Private).GetValue(this.band);
+            Assert.True(TestHost.Pump(() => history.ContainsValue(started.Substring(9))));
         }
 
         [Theory]

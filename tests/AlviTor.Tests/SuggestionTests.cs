@@ -31,6 +31,8 @@ namespace AlviTor.Tests
 
         public SuggestionTests()
         {
+            //The settings file stays where the run's HOME puts it.
+            Settings.Default.Reload();
             foreach (string name in Folders)
             {
                 Environment.SetEnvironmentVariable(name, Directory.CreateDirectory(Path.Combine(this.root, name)).FullName);

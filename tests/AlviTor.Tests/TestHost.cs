@@ -3,6 +3,7 @@ namespace AlviTor.Tests
     using System;
     using System.Diagnostics;
     using System.Linq;
+    using System.Threading;
     using System.Windows.Forms;
 
     /// <summary>
@@ -26,6 +27,12 @@ namespace AlviTor.Tests
         /// </summary>
         public static bool Pump(Func<bool> condition, int timeoutMilliseconds = 10000)
         {
+            //The band's workers report to the window's thread, not to xunit's context, which would wait for them.
+            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            }
+
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
             {
@@ -35,7 +42,7 @@ namespace AlviTor.Tests
                 }
 
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
+                Thread.Sleep(10);
             }
 
             return true;
@@ -44,9 +51,9 @@ namespace AlviTor.Tests
         /// <summary>
         /// Answers the next message box of the address bar with the given result, and keeps its text.
         /// </summary>
-        public static Timer AnswerNextMessage(DialogResult answer, Action<string> seen = null)
+        public static System.Windows.Forms.Timer AnswerNextMessage(DialogResult answer, Action<string> seen = null)
         {
-            Timer timer = new Timer { Interval = 50 };
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += delegate
             {
                 MessageDialog dialog = Application.OpenForms.OfType<MessageDialog>().FirstOrDefault(d => d.Visible);
