@@ -8,29 +8,43 @@ using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Toolkit
 {
-    public class KryptonComboBox : UserControl
+    // A Krypton control that hosts a Windows Forms control filling it, with its button specs docked right.
+    public abstract class KryptonHostControl<T> : UserControl where T : Control, new()
     {
-        private readonly ComboBox comboBox;
         private readonly SpecButtons buttons;
+
+        protected KryptonHostControl()
+        {
+            Inner = new T { Dock = DockStyle.Fill };
+            BackColor = SystemColors.Window;
+            Controls.Add(Inner);
+            Height = Inner.Height;
+            Inner.SizeChanged += (s, e) => Height = Inner.Height;
+            Inner.KeyDown += (s, e) => OnKeyDown(e);
+            Inner.TextChanged += (s, e) => OnTextChanged(e);
+            buttons = new SpecButtons(this);
+            ButtonSpecs = new ButtonSpecCollection<ButtonSpecAny>();
+            ButtonSpecs.Changed += (s, e) => buttons.Rebuild(ButtonSpecs);
+        }
+
+        public ButtonSpecCollection<ButtonSpecAny> ButtonSpecs { get; }
+        public override string Text { get => Inner.Text; set => Inner.Text = value; }
+        protected T Inner { get; }
+
+        public new bool Focus() => Inner.Focus();
+    }
+
+    public class KryptonComboBox : KryptonHostControl<ComboBox>
+    {
         private KryptonPalette palette;
         private PaletteMode paletteMode = PaletteMode.Global;
 
         public KryptonComboBox()
         {
-            comboBox = new ComboBox { Dock = DockStyle.Fill };
-            BackColor = SystemColors.Window;
-            Controls.Add(comboBox);
-            Height = comboBox.Height;
-            comboBox.SizeChanged += (s, e) => Height = comboBox.Height;
-            comboBox.KeyDown += (s, e) => OnKeyDown(e);
-            comboBox.TextChanged += (s, e) => OnTextChanged(e);
-            comboBox.DropDown += (s, e) => DropDown?.Invoke(this, e);
-            comboBox.SelectedValueChanged += (s, e) => SelectedValueChanged?.Invoke(this, e);
-            comboBox.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
-            comboBox.LostFocus += (s, e) => LostFocus?.Invoke(this, e);
-            buttons = new SpecButtons(this);
-            ButtonSpecs = new ButtonSpecCollection<ButtonSpecAny>();
-            ButtonSpecs.Changed += (s, e) => buttons.Rebuild(ButtonSpecs);
+            Inner.DropDown += (s, e) => DropDown?.Invoke(this, e);
+            Inner.SelectedValueChanged += (s, e) => SelectedValueChanged?.Invoke(this, e);
+            Inner.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
+            Inner.LostFocus += (s, e) => LostFocus?.Invoke(this, e);
         }
 
         public event EventHandler DropDown;
@@ -38,17 +52,15 @@ namespace ComponentFactory.Krypton.Toolkit
         public new event EventHandler GotFocus;
         public new event EventHandler LostFocus;
 
-        public ComboBox ComboBox => comboBox;
-        public ButtonSpecCollection<ButtonSpecAny> ButtonSpecs { get; }
-        public ComboBox.ObjectCollection Items => comboBox.Items;
-        public object SelectedItem { get => comboBox.SelectedItem; set => comboBox.SelectedItem = value; }
-        public int SelectedIndex { get => comboBox.SelectedIndex; set => comboBox.SelectedIndex = value; }
-        public object SelectedValue { get => comboBox.SelectedValue; set => comboBox.SelectedValue = value; }
-        public string SelectedText { get => comboBox.SelectedText; set => comboBox.SelectedText = value; }
-        public bool DroppedDown { get => comboBox.DroppedDown; set => comboBox.DroppedDown = value; }
-        public bool IntegralHeight { get => comboBox.IntegralHeight; set => comboBox.IntegralHeight = value; }
-        public ComboBoxStyle DropDownStyle { get => comboBox.DropDownStyle; set => comboBox.DropDownStyle = value; }
-        public override string Text { get => comboBox.Text; set => comboBox.Text = value; }
+        public ComboBox ComboBox => Inner;
+        public ComboBox.ObjectCollection Items => Inner.Items;
+        public object SelectedItem { get => Inner.SelectedItem; set => Inner.SelectedItem = value; }
+        public int SelectedIndex { get => Inner.SelectedIndex; set => Inner.SelectedIndex = value; }
+        public object SelectedValue { get => Inner.SelectedValue; set => Inner.SelectedValue = value; }
+        public string SelectedText { get => Inner.SelectedText; set => Inner.SelectedText = value; }
+        public bool DroppedDown { get => Inner.DroppedDown; set => Inner.DroppedDown = value; }
+        public bool IntegralHeight { get => Inner.IntegralHeight; set => Inner.IntegralHeight = value; }
+        public ComboBoxStyle DropDownStyle { get => Inner.DropDownStyle; set => Inner.DropDownStyle = value; }
 
         // Setting a palette switches to the custom mode; choosing a built-in mode drops the palette.
         public KryptonPalette Palette
@@ -67,13 +79,12 @@ namespace ComponentFactory.Krypton.Toolkit
 
         public void ResetPalette() => Palette = null;
         public void ResetPaletteMode() => PaletteMode = PaletteMode.Global;
-        public void Select(int start, int length) => comboBox.Select(start, length);
-        public new bool Focus() => comboBox.Focus();
+        public void Select(int start, int length) => Inner.Select(start, length);
 
         // The box is as high as its inner combo box.
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            base.SetBoundsCore(x, y, width, comboBox != null && comboBox.DropDownStyle != ComboBoxStyle.Simple ? comboBox.Height : height, specified);
+            base.SetBoundsCore(x, y, width, Inner != null && Inner.DropDownStyle != ComboBoxStyle.Simple ? Inner.Height : height, specified);
         }
     }
 
@@ -98,37 +109,17 @@ namespace ComponentFactory.Krypton.Toolkit
         public Font Font { get; set; }
     }
 
-    public class KryptonTextBox : UserControl
+    public class KryptonTextBox : KryptonHostControl<TextBox>
     {
-        private readonly TextBox textBox;
-        private readonly SpecButtons buttons;
+        public TextBox TextBox => Inner;
+        public char PasswordChar { get => Inner.PasswordChar; set => Inner.PasswordChar = value; }
 
-        public KryptonTextBox()
-        {
-            textBox = new TextBox { Dock = DockStyle.Fill };
-            BackColor = SystemColors.Window;
-            Controls.Add(textBox);
-            Height = textBox.Height;
-            textBox.SizeChanged += (s, e) => Height = textBox.Height;
-            textBox.KeyDown += (s, e) => OnKeyDown(e);
-            textBox.TextChanged += (s, e) => OnTextChanged(e);
-            buttons = new SpecButtons(this);
-            ButtonSpecs = new ButtonSpecCollection<ButtonSpecAny>();
-            ButtonSpecs.Changed += (s, e) => buttons.Rebuild(ButtonSpecs);
-        }
-
-        public TextBox TextBox => textBox;
-        public ButtonSpecCollection<ButtonSpecAny> ButtonSpecs { get; }
-        public override string Text { get => textBox.Text; set => textBox.Text = value; }
-        public char PasswordChar { get => textBox.PasswordChar; set => textBox.PasswordChar = value; }
-
-        public void SelectAll() => textBox.SelectAll();
-        public new bool Focus() => textBox.Focus();
-        public new void Select() => textBox.Select();
+        public void SelectAll() => Inner.SelectAll();
+        public new void Select() => Inner.Select();
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            base.SetBoundsCore(x, y, width, textBox != null ? textBox.Height : height, specified);
+            base.SetBoundsCore(x, y, width, Inner != null ? Inner.Height : height, specified);
         }
     }
 
