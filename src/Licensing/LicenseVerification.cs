@@ -25,6 +25,9 @@ namespace AlviTor.Licensing
             Valid
         }
 
+        /// <summary>
+        /// The days of the Pro trial in use: none, as no trial was granted.
+        /// </summary>
         public int DaysInUse
         {
             get { return 0; }
@@ -35,6 +38,9 @@ namespace AlviTor.Licensing
             get { return "Registered to: " + this.LicenseStatus() + " License"; }
         }
 
+        /// <summary>
+        /// The licence's state: a licence comes only from the licence server, which granted none, so it is Free.
+        /// </summary>
         public LicenseType LicenseStatus()
         {
             return LicenseType.Free;
