@@ -224,7 +224,7 @@ namespace AlviTor
 
             lock (this.caseInsensitiveMap)
             {
-                File.AppendAllText(Path.Combine(Utility.GetUserDataDirectory(), "history.txt"), type + "\t" + key + "\t" + value + Environment.NewLine);
+                File.AppendAllText(Utility.HistoryFile, type + "\t" + key + "\t" + value + Environment.NewLine);
             }
 
             this.Invoke(new MethodInvoker(this.SetupAutoCompleteCollection));
@@ -235,10 +235,9 @@ namespace AlviTor
         /// </summary>
         private void SetupAutoCompleteCollection()
         {
-            string file = Path.Combine(Utility.GetUserDataDirectory(), "history.txt");
             lock (this.caseInsensitiveMap)
             {
-                foreach (string[] entry in (File.Exists(file) ? File.ReadAllLines(file) : new string[0]).Select(line => line.Split('\t')).Where(entry => entry.Length == 3))
+                foreach (string[] entry in Utility.ReadHistory())
                 {
                     this.caseInsensitiveMap[entry[1]] = entry[2];
                     if (!this.kryptonComboBoxAddressBar.Items.OfType<KryptonListItem>().Any(item => string.Equals(item.ShortText, entry[1], StringComparison.InvariantCultureIgnoreCase)))

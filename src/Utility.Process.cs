@@ -1,6 +1,7 @@
 namespace AlviTor
 {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Diagnostics;
     using System.IO;
@@ -142,13 +143,27 @@ namespace AlviTor
         }
 
         /// <summary>
+        /// The history file: a line (type, shown text, address) for each text opened.
+        /// </summary>
+        internal static string HistoryFile
+        {
+            get { return Path.Combine(GetUserDataDirectory(), "history.txt"); }
+        }
+
+        /// <summary>
+        /// The entries of the history file (type, shown text, address), oldest first.
+        /// </summary>
+        internal static IEnumerable<string[]> ReadHistory()
+        {
+            return (File.Exists(HistoryFile) ? File.ReadAllLines(HistoryFile) : new string[0]).Select(line => line.Split('\t')).Where(entry => entry.Length == 3);
+        }
+
+        /// <summary>
         /// The address last opened under the shown text, from the history file; null when there is none.
         /// </summary>
         internal static ShellItem GetHistory(string name)
         {
-            string file = Path.Combine(GetUserDataDirectory(), "history.txt");
-            string[] entry = (File.Exists(file) ? File.ReadAllLines(file) : new string[0]).Select(line => line.Split('\t'))
-                .LastOrDefault(parts => parts.Length == 3 && string.Equals(parts[1], name, StringComparison.InvariantCultureIgnoreCase));
+            string[] entry = ReadHistory().LastOrDefault(parts => string.Equals(parts[1], name, StringComparison.InvariantCultureIgnoreCase));
             return entry == null ? null : new ShellItem(entry[2]);
         }
 
