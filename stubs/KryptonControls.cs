@@ -45,6 +45,26 @@ namespace ComponentFactory.Krypton.Toolkit
             Inner.SelectedValueChanged += (s, e) => SelectedValueChanged?.Invoke(this, e);
             Inner.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
             Inner.LostFocus += (s, e) => LostFocus?.Invoke(this, e);
+            Inner.DrawMode = DrawMode.OwnerDrawFixed;
+            Inner.DrawItem += DrawListItem;
+        }
+
+        // Draws a row of the list: a list item's image at the small-icon size before its text, else the text alone.
+        private void DrawListItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index < 0)
+                return;
+            object item = Inner.Items[e.Index];
+            Rectangle text = e.Bounds;
+            if (item is KryptonListItem listItem && listItem.Image != null)
+            {
+                int size = Math.Min(SystemInformation.SmallIconSize.Height, e.Bounds.Height);
+                e.Graphics.DrawImage(listItem.Image, e.Bounds.X + 2, e.Bounds.Y + (e.Bounds.Height - size) / 2, size, size);
+                text = new Rectangle(e.Bounds.X + size + 4, e.Bounds.Y, e.Bounds.Width - size - 4, e.Bounds.Height);
+            }
+            TextRenderer.DrawText(e.Graphics, Inner.GetItemText(item), e.Font, text, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            e.DrawFocusRectangle();
         }
 
         public event EventHandler DropDown;
