@@ -31,8 +31,9 @@ namespace AlviTor.Tests
 
         public SuggestionTests()
         {
-            //The settings file stays where the run's HOME puts it.
+            //The settings file stays where the run's HOME puts it: the settings are read before the folders move.
             Settings.Default.Reload();
+            Settings.Default.MABHistory = true;
             foreach (string name in Folders)
             {
                 Environment.SetEnvironmentVariable(name, Directory.CreateDirectory(Path.Combine(this.root, name)).FullName);
