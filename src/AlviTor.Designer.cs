@@ -110,6 +110,16 @@ namespace AlviTor
             this.ResumeLayout(false);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
         private void HandleUnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             Utility.LogException("Unhandled exception", e.ExceptionObject as Exception, e.IsTerminating);

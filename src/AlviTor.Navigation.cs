@@ -182,7 +182,7 @@ namespace AlviTor
             }
             else if (splitBy == Arguments.Executable)
             {
-                for (index = command.Length; index > 0 && !File.Exists(command.Substring(0, index)); index = command.LastIndexOf(' ', index - 1))
+                for (index = command.Length; index > 0 && !File.Exists(command.Substring(0, index).Trim('"')); index = command.LastIndexOf(' ', index - 1))
                 {
                 }
             }

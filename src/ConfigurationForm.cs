@@ -401,7 +401,7 @@ namespace AlviTor
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void SaveEntryClick(object sender, EventArgs e)
         {
-            if (string.IsNullOrEmpty(this.NameTextBox.Text))
+            if (string.IsNullOrWhiteSpace(this.NameTextBox.Text))
             {
                 MessageDialog.Show(StringTable.GetString(35392));
                 return;

@@ -58,7 +58,7 @@ namespace AlviTor
                     {
                         if (MessageDialog.Show("Version " + newest + " is out. Open its download page?", StringTable.GetString(1564), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            OpenWebpage(lines.Length > 1 ? lines[1].Trim() : Settings.Default.UpdateAddress);
+                            OpenWebpage(lines.Length > 1 && lines[1].Trim().Length > 0 ? lines[1].Trim() : Settings.Default.UpdateAddress);
                         }
                     }
                     else if (!quiet)

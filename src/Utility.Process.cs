@@ -40,7 +40,7 @@ namespace AlviTor
                 {
                     string target = (file.StartsWith("//") ? "smb:" : file.StartsWith("www.", StringComparison.OrdinalIgnoreCase) ? "http://" : string.Empty) + file;
                     LogInfo("Opening " + target + " with xdg-open");
-                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + target + "\"") { UseShellExecute = false });
+                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + target.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") { UseShellExecute = false });
                 }
             }
             catch (Exception ex)

@@ -270,7 +270,7 @@ namespace AlviTor
                 address = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
                 atTheEnd = true;
             }
-            else if (address == "This PC" || address == "This Computer" || address == Localize("This PC").ToLower())
+            else if (address == "This PC" || address == "this computer" || address == Localize("This PC").ToLower())
             {
                 address = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 atTheEnd = true;

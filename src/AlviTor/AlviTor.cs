@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Web;
 using System.Windows.Forms;
 using App.Browsers;
 using ComponentFactory.Krypton.Toolkit;
@@ -72,7 +73,7 @@ namespace AlviTor
                     }
                     else if (showQuestionMark)
                     {
-                        this.urlToLoad = StringTable.GetString(4482) + urlToLoad
+                        this.urlToLoad = StringTable.GetString(4482) + HttpUtility.UrlEncode(urlToLoad)
                             + (urlToLoad.EndsWith(StringTable.GetString(3276)) ? string.Empty : StringTable.GetString(3276));
                         Utility.OpenWebpage(urlToLoad);
                         Owner.AddStringToAutoCompleteCollection(urlToLoad, urlToLoad, URLType.Url, DisplayCommand.DisplayFullCommandStoreFullCommand);

@@ -122,8 +122,8 @@ namespace AlviTor.Tests
             {
                 DataGridView grid = Field<DataGridView>(form, "EntriesGrid");
                 string seen = null;
-                TestHost.AnswerNextMessage(DialogResult.OK, text => seen = text);
-                AddEntry(form, string.Empty, "1");
+                TestHost.AnswerNextMessage(DialogResult.Yes, text => seen = text);
+                AddEntry(form, " ", "1");
                 Assert.Equal(0, grid.Rows.Count);
                 Assert.Contains("enter a name", seen);
 

@@ -154,6 +154,33 @@ namespace AlviTor.Tests
         }
 
         [Fact]
+        public void NewerVersionWithoutItsPageOpensTheUpdateAddress()
+        {
+            string bin = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$*\" > " + bin + "/opened.txt\n");
+            Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            File.WriteAllText(Path.Combine(bin, "version.txt"), "9.1.0.0\n");
+            try
+            {
+                WithServer("update-server.py", Path.Combine(bin, "version.txt"), port => WithBand(band =>
+                {
+                    Settings.Default.UpdateAddress = "http://localhost:" + port + "/version";
+                    TestHost.AnswerNextMessage(DialogResult.Yes);
+                    Assert.True(Utility.CheckForUpdates(true));
+                    Assert.True(TestHost.Pump(() => File.Exists(Path.Combine(bin, "opened.txt"))));
+                    Assert.Equal(Settings.Default.UpdateAddress, File.ReadAllText(Path.Combine(bin, "opened.txt")).Trim());
+                }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(bin, true);
+            }
+        }
+
+        [Fact]
         public void UpdateCheckGoesThroughTheProxyHost()
         {
             WithUpdateServer("3.0.0.0", port =>

@@ -77,8 +77,9 @@ namespace AlviTor.Tests
         [InlineData("explorer /e,")]
         public void ExplorerCommandOpensItsFolder(string command)
         {
-            this.Open(command + this.dir);
-            Assert.True(this.Started("xdg-open " + this.dir));
+            string folder = Directory.CreateDirectory(Path.Combine(this.dir, "Explorer Docs")).FullName;
+            this.Open(command + folder);
+            Assert.True(this.Started("xdg-open " + folder));
         }
 
         [Theory]
@@ -105,13 +106,13 @@ namespace AlviTor.Tests
         [InlineData("example.com", "xdg-open http://www.example.com")]
         [InlineData("docs.example.org", "xdg-open http://docs.example.org")]
         [InlineData("my bookmark", "xdg-open http://bookmark.example/")]
-        [InlineData("desk note.txt", "xdg-open ~/Desktop/desk note.txt")]
-        [InlineData("home note.txt", "xdg-open ~/home note.txt")]
+        [InlineData("desk \"note\".txt", "xdg-open ~/Desktop/desk \"note\".txt")]
+        [InlineData("Home Note.txt", "xdg-open ~/Home Note.txt")]
         public void NameOpensWhatItStandsFor(string text, string started)
         {
             Directory.CreateDirectory(Path.Combine(this.home, "Desktop"));
-            File.WriteAllText(Path.Combine(this.home, "Desktop", "desk note.txt"), string.Empty);
-            File.WriteAllText(Path.Combine(this.home, "home note.txt"), string.Empty);
+            File.WriteAllText(Path.Combine(this.home, "Desktop", "desk \"note\".txt"), string.Empty);
+            File.WriteAllText(Path.Combine(this.home, "Home Note.txt"), string.Empty);
             BookmarkBrowser bookmarks = new BookmarkBrowser();
             bookmarks.ItemsBookmarks["my bookmark"] = "http://bookmark.example/";
             typeof(AlviTor).GetField("browsers", Private).SetValue(this.band, new List<BaseBrowser> { bookmarks });
@@ -122,8 +123,8 @@ namespace AlviTor.Tests
             }
             finally
             {
-                File.Delete(Path.Combine(this.home, "Desktop", "desk note.txt"));
-                File.Delete(Path.Combine(this.home, "home note.txt"));
+                File.Delete(Path.Combine(this.home, "Desktop", "desk \"note\".txt"));
+                File.Delete(Path.Combine(this.home, "Home Note.txt"));
             }
         }
 
@@ -145,7 +146,7 @@ namespace AlviTor.Tests
 
         [Theory]
         [InlineData(true, NotFoundPromptChoice.Search, "xdg-open http://localhost:8160/?search=zq+nothing")]
-        [InlineData(false, NotFoundPromptChoice.WebSearchWithGoogle, "xdg-open https://www.google.com/search?q=zq nothing?")]
+        [InlineData(false, NotFoundPromptChoice.WebSearchWithGoogle, "xdg-open https://www.google.com/search?q=zq+nothing?")]
         public void NotFoundTextFollowsThePromptOrTheStoredChoice(bool prompt, NotFoundPromptChoice choice, string started)
         {
             Settings.Default.ShowNotFoundPrompt = prompt;
@@ -163,12 +164,12 @@ namespace AlviTor.Tests
         }
 
         [Theory]
-        [InlineData(Keys.Control, "", "xdg-open ~/bin/prog")]
-        [InlineData(Keys.Shift, "", "prog")]
-        [InlineData(Keys.Control | Keys.Shift, " one", "prog one")]
-        public void EnterWithModifiersRunsThroughExplorerTheShellOrAsAdministrator(Keys modifiers, string arguments, string started)
+        [InlineData(Keys.Control, "~/bin/prog", "xdg-open ~/bin/prog")]
+        [InlineData(Keys.Shift, "~/bin/prog", "prog")]
+        [InlineData(Keys.Control | Keys.Shift, "\"~/bin/prog\" one", "prog one")]
+        public void EnterWithModifiersRunsThroughExplorerTheShellOrAsAdministrator(Keys modifiers, string text, string started)
         {
-            this.band.kryptonComboBoxAddressBar.Text = Path.Combine(this.dir, "bin/prog") + arguments;
+            this.band.kryptonComboBoxAddressBar.Text = text.Replace("~", this.dir);
             using (TestHost.AnswerNextMessage(DialogResult.Yes))
             {
                 this.Press(Keys.Return | modifiers);
@@ -179,9 +180,9 @@ namespace AlviTor.Tests
         [Fact]
         public void KeysFillInFoldersClearTheTextAndIgnoreEmptyEnter()
         {
-            this.band.kryptonComboBoxAddressBar.Text = "my music";
+            this.band.kryptonComboBoxAddressBar.Text = "This Computer";
             this.Press(Keys.OemPipe);
-            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic), this.band.kryptonComboBoxAddressBar.Text);
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Personal), this.band.kryptonComboBoxAddressBar.Text);
             ButtonSpecAny clear = (ButtonSpecAny)typeof(AlviTor).GetField("clearButtonSpec", Private).GetValue(this.band);
             clear.Image = null;
             this.Press(Keys.Escape);

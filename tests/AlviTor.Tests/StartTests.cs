@@ -7,7 +7,7 @@ namespace AlviTor.Tests
     public class StartTests
     {
         [Fact]
-        public void BandStartsWithAddressBarButtonsAndFreeLicenceMenu()
+        public void BandStartsWithAddressBarButtonsAndFreeLicenceMenuAndStopsItsTimersWhenRemoved()
         {
             Form window;
             AlviTor band = TestHost.StartBand(out window);
@@ -20,7 +20,10 @@ namespace AlviTor.Tests
 
                 string[] items = band.GetContextMenuStrip().Items.OfType<ToolStripMenuItem>().Select(i => i.Text).ToArray();
                 Assert.Equal(new[] { "Start Pro Trial", "Upgrade to Pro", "Activate License", "Check for Updates", "Options", "Disable Global Hotkey", "Refresh History" }, items);
+                Assert.True(band.timerCheckForUpdates.Enabled);
             }
+
+            Assert.False(band.timerCheckForUpdates.Enabled);
         }
     }
 }

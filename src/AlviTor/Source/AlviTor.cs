@@ -89,7 +89,7 @@ namespace AlviTor
             	}
             	else if (lowerPath == "startup")
             	{
-            		return OpenFolder(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu), lowerPath, newWindow);
+            		return OpenFolder(Environment.GetFolderPath(Environment.SpecialFolder.Startup), lowerPath, newWindow);
             	}
             	else if (lowerPath == "documents" ||
             		lowerPath == "my documents" ||
@@ -202,23 +202,23 @@ namespace AlviTor
 			{
 				if (path.ToLower().StartsWith("explorer #"))
 				{
-					path = RemoveOddFlags(path.ToLower().Replace("explorer #", ""), ref command);
+					path = RemoveOddFlags(path.Substring("explorer #".Length), ref command);
 				}
 				else if (path.ToLower().StartsWith("winspector #"))
 				{
-					path = RemoveOddFlags(path.ToLower().Replace("winspector #", ""), ref command);
+					path = RemoveOddFlags(path.Substring("winspector #".Length), ref command);
 				}
 				else if (path.ToLower().StartsWith("windows #"))
 				{
-					path = RemoveOddFlags(path.ToLower().Replace("windows #", ""), ref command);
+					path = RemoveOddFlags(path.Substring("windows #".Length), ref command);
 				}
 				else if (path.ToLower().StartsWith("explorer "))
 				{
-					path = RemoveOddFlags(path.ToLower().Replace("explorer ", ""), ref command);
+					path = RemoveOddFlags(path.Substring("explorer ".Length), ref command);
 				}
 				else if (path.ToLower().StartsWith("explorer"))
 				{
-					path = RemoveOddFlags(path.ToLower().Replace("explorer", ""), ref command);
+					path = RemoveOddFlags(path.Substring("explorer".Length), ref command);
 				}
 				else if (path.Contains(" "))
 				{

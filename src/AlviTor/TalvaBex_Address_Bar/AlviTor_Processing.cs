@@ -399,7 +399,7 @@ namespace AlviTor
 
                 try
                 {
-                    FilenameToLaunch = Path.Combine(UserProfileDirectory.FullName, link.ToLower());
+                    FilenameToLaunch = Path.Combine(UserProfileDirectory.FullName, link);
 
                     if (Directory.Exists(FilenameToLaunch) ||
                         File.Exists(FilenameToLaunch))
