@@ -10,7 +10,7 @@ namespace App.Browsers
         #region Private Instance Variables        
 
         private FileWriteTracker _fileDateSizeChecker;
-        private string _quickPlacesLocation;
+        private string _placesLocation;
 
         #endregion
 
@@ -20,8 +20,8 @@ namespace App.Browsers
         {
             this.ExecutablePath = this.GetExecutablePath();
             this.BrowserType = StringTable.GetString(66003);
-            this.QuickPlacesLocation = GetFirefoxProfilesPath();
-            this._fileDateSizeChecker = new FileWriteTracker(QuickPlacesLocation);
+            this.PlacesLocation = GetFirefoxProfilesPath();
+            this._fileDateSizeChecker = new FileWriteTracker(PlacesLocation);
             Populate();
         }
 
@@ -29,10 +29,10 @@ namespace App.Browsers
 
         #region Private Instance Properties
 
-        private string QuickPlacesLocation
+        private string PlacesLocation
         {
-            get { return _quickPlacesLocation; }
-            set { _quickPlacesLocation = value; }
+            get { return _placesLocation; }
+            set { _placesLocation = value; }
         }
         #endregion
         #region Public Status Properties
@@ -69,14 +69,14 @@ namespace App.Browsers
         {
             ItemsHistory.Clear();
             ItemsBookmarks.Clear();
-            PopulateFromQuickPlaces();
-            PopulateHistoryFromQuickPlaces();
+            PopulateBookmarksFromPlaces();
+            PopulateHistoryFromPlaces();
             ItemsNeedUpdated = false;
         }
 
         #endregion
 
-        private void PopulateFromQuickPlaces()
+        private void PopulateBookmarksFromPlaces()
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("SELECT * FROM moz_places p JOIN (SELECT b.fk, places_root, parent, title AS title1, ");
@@ -89,10 +89,10 @@ namespace App.Browsers
             sb.AppendLine("   FROM moz_bookmarks bn");
             sb.AppendLine("    JOIN moz_bookmarks bn1 ON bn.parent = bn1.id) d ON d.id = b.parent) j ");
             sb.AppendLine("   ON (p.id = j.fk) WHERE url LIKE 'http%' OR url LIKE 'ftp%' OR url LIKE 'file:///%'");
-            CallSQLiteQuery(sb.ToString(), QuickPlacesLocation, true);
+            CallSQLiteQuery(sb.ToString(), PlacesLocation, true);
         }
 
-        private void PopulateHistoryFromQuickPlaces()
+        private void PopulateHistoryFromPlaces()
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(StringTable.GetString(65454));
@@ -100,7 +100,7 @@ namespace App.Browsers
             sb.AppendLine(StringTable.GetString(65574));
             sb.AppendLine(StringTable.GetString(65730));
             sb.AppendLine(StringTable.GetString(65825));
-            CallSQLiteQuery(sb.ToString(), QuickPlacesLocation, false);
+            CallSQLiteQuery(sb.ToString(), PlacesLocation, false);
         }
 
         protected override string GetExecutablePath()
