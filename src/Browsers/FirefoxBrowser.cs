@@ -20,7 +20,7 @@ namespace App.Browsers
         {
             this.ExecutablePath = this.GetExecutablePath();
             this.BrowserType = StringTable.GetString(66003);
-            this.PlacesLocation = GetFirefoxProfilesPath();
+            this.PlacesLocation = GetPlacesLocation();
             this._fileDateSizeChecker = new FileWriteTracker(PlacesLocation);
             Populate();
         }
@@ -127,7 +127,7 @@ namespace App.Browsers
             return resolvedPath;
         }
 
-        private static string GetFirefoxProfilesPath()
+        private static string GetPlacesLocation()
         {
             string retval = string.Empty;
             try
