@@ -11,7 +11,7 @@ namespace App.Browsers
 		{
 			byte flags = (byte) input.ReadByte();
 			byte[] data = new byte[input.Length - 1];
-			int bytesRead = input.Read(data, 0, data.Length);
+			input.Read(data, 0, data.Length);
 
 			if ((flags & 1) == 0)
 			{
