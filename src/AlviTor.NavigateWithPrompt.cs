@@ -15,8 +15,8 @@ namespace AlviTor
             {
                 try
                 {
-                    bool displayDialog = false;
-                    bool showQuestionMark = false;
+                    bool textSearch = false;
+                    bool webSearch = false;
 
                     if (Properties.Settings.Default.ShowNotFoundPrompt)
                     {
@@ -24,7 +24,7 @@ namespace AlviTor
                         buttons.Add(StringTable.GetString(61798), StringTable.GetString(66466));
                         buttons.Add(StringTable.GetString(61811), StringTable.GetString(66481));
                         buttons.Add(StringTable.GetString(61372), StringTable.GetString(31043));
-                        string text = StringTable.GetString(66514) + urlToLoad
+                        string message = StringTable.GetString(66514) + urlToLoad
                             + StringTable.GetString(66557) + urlToLoad
                             + StringTable.GetString(66624) + urlToLoad
                             + StringTable.GetString(66657);
@@ -32,46 +32,46 @@ namespace AlviTor
                             ? StringTable.GetString(61798)
                             : StringTable.GetString(61811);
 
-                        DialogResult response = MessageDialog.Show(text, StringTable.GetString(66740), buttons, defaultButton, MessageBoxIcon.Question);
+                        DialogResult response = MessageDialog.Show(message, StringTable.GetString(66740), buttons, defaultButton, MessageBoxIcon.Question);
                         if (response == DialogResult.Yes)
                         {
-                            displayDialog = true;
+                            textSearch = true;
                         }
                         else if (response == DialogResult.No)
                         {
-                            showQuestionMark = true;
+                            webSearch = true;
                         }
                         else
                         {
-                            displayDialog = false;
-                            showQuestionMark = false;
+                            textSearch = false;
+                            webSearch = false;
                         }
                     }
                     else
                     {
                         if (Properties.Settings.Default.NotFoundPromptChoice == NotFoundPromptChoice.TextSearchWithEverything)
                         {
-                            displayDialog = true;
+                            textSearch = true;
                         }
                         else if (Properties.Settings.Default.NotFoundPromptChoice == NotFoundPromptChoice.WebSearchWithGoogle)
                         {
-                            showQuestionMark = true;
+                            webSearch = true;
                         }
                         else
                         {
-                            displayDialog = false;
-                            showQuestionMark = false;
+                            textSearch = false;
+                            webSearch = false;
                         }
                     }
 
-                    if (displayDialog)
+                    if (textSearch)
                     {
                         string displayString = string.Empty;
                         urlToLoad = AlviTor.BuildEverythingSearch(urlToLoad, ref displayString);
                         Utility.OpenWebpage(urlToLoad);
                         Owner.AddStringToAutoCompleteCollection(displayString, urlToLoad, URLType.TextSearch, Properties.Settings.Default.SearchDisplay == SearchDisplay.DisplayOverwriteStoreSearchCommand ? DisplayCommand.DisplayOverwriteCommandStoreSearchCommand : DisplayCommand.DisplayFullCommandStoreFullCommand);
                     }
-                    else if (showQuestionMark)
+                    else if (webSearch)
                     {
                         this.urlToLoad = StringTable.GetString(4482) + HttpUtility.UrlEncode(urlToLoad)
                             + (urlToLoad.EndsWith(StringTable.GetString(3276)) ? string.Empty : StringTable.GetString(3276));
@@ -110,8 +110,8 @@ namespace AlviTor
 
             public void AddComboItem()
             {
-                KryptonListItem t_new_item = new KryptonListItem(url, string.Empty, Owner.GetPathIcon(url, false));
-                Owner.kryptonComboBoxAddressBar.Items.Add(t_new_item);
+                KryptonListItem item = new KryptonListItem(url, string.Empty, Owner.GetPathIcon(url, false));
+                Owner.kryptonComboBoxAddressBar.Items.Add(item);
             }
         }
 
