@@ -366,88 +366,76 @@ public partial class AlviTor : BandObject {
 		menuItems.Add(StringTable.GetString(1564), MainContextMenu.Update);
 		menuItems.Add(StringTable.GetString(1601), MainContextMenu.Options);
 		menuItems.Add(Guid.NewGuid().ToString(), MainContextMenu.Separator);
-		bool enableGlobalShortcutKey = Settings.Default.EnableGlobalShortcutKey;
-		if (enableGlobalShortcutKey) {
+		if (Settings.Default.EnableGlobalShortcutKey) {
 			menuItems.Add(StringTable.GetString(1618), MainContextMenu.Hotkey);
 		}
 		else {
 			menuItems.Add(StringTable.GetString(1663), MainContextMenu.Hotkey);
 		}
 		menuItems.Add(StringTable.GetString(1706), MainContextMenu.RefreshHistory);
-		bool flag4 = Utility.IsOSVistaOrGreater();
-		if (flag4) {
-			bool flag5 = contextMenu == null;
-			if (flag5) {
+		if (Utility.IsOSVistaOrGreater()) {
+			if (contextMenu == null) {
 				contextMenu = new ContextMenu();
 			}
 			contextMenu.MenuItems.Clear();
-			using (Dictionary<string, MainContextMenu>.KeyCollection.Enumerator enumerator = menuItems.Keys.GetEnumerator()) {
-				while (enumerator.MoveNext()) {
-					string key = enumerator.Current;
-					MainContextMenu mainContextMenu;
-					bool flag6 = menuItems.TryGetValue(key, out mainContextMenu);
-					MenuItem menuItem = new MenuItem();
-					bool flag7 = mainContextMenu == MainContextMenu.Separator;
-					if (flag7) {
-						menuItem.Text = StringTable.GetString(1755);
-					}
-					else {
-						menuItem.Text = key;
-					}
-					menuItem.Tag = mainContextMenu;
-					menuItem.Click += this.SmallContextMenuItem_Click;
-					int num = contextMenu.MenuItems.Add(menuItem);
+			foreach (string key in menuItems.Keys) {
+				MainContextMenu mainContextMenu;
+				menuItems.TryGetValue(key, out mainContextMenu);
+				MenuItem menuItem = new MenuItem();
+				if (mainContextMenu == MainContextMenu.Separator) {
+					menuItem.Text = StringTable.GetString(1755);
 				}
-				return;
+				else {
+					menuItem.Text = key;
+				}
+				menuItem.Tag = mainContextMenu;
+				menuItem.Click += this.SmallContextMenuItem_Click;
+				contextMenu.MenuItems.Add(menuItem);
 			}
+			return;
 		}
-		bool flag8 = contextMenuStrip == null;
-		if (flag8) {
+		if (contextMenuStrip == null) {
 			contextMenuStrip = new ContextMenuStrip();
 		}
 		contextMenuStrip.Items.Clear();
-		using (Dictionary<string, MainContextMenu>.KeyCollection.Enumerator enumerator = menuItems.Keys.GetEnumerator()) {
-			while (enumerator.MoveNext()) {
-				string key = enumerator.Current;
-				MainContextMenu mainContextMenu;
-				bool flag9 = menuItems.TryGetValue(key, out mainContextMenu);
-				bool flag10 = mainContextMenu == MainContextMenu.Separator;
-				if (flag10) {
-					contextMenuStrip.Items.Add(new ToolStripSeparator());
+		foreach (string key in menuItems.Keys) {
+			MainContextMenu mainContextMenu;
+			menuItems.TryGetValue(key, out mainContextMenu);
+			if (mainContextMenu == MainContextMenu.Separator) {
+				contextMenuStrip.Items.Add(new ToolStripSeparator());
+			}
+			else {
+				ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
+				toolStripMenuItem.Text = key;
+				toolStripMenuItem.Tag = mainContextMenu;
+				toolStripMenuItem.Click += this.SmallContextMenuItem_Click;
+				switch (mainContextMenu) {
+				case MainContextMenu.Activate:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1758));
+					break;
+				case MainContextMenu.Hotkey:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1773));
+					break;
+				case MainContextMenu.Options:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1792));
+					break;
+				case MainContextMenu.ProTrialExpired:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1817));
+					break;
+				case MainContextMenu.StartProTrial:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1834));
+					break;
+				case MainContextMenu.RefreshHistory:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1861));
+					break;
+				case MainContextMenu.Update:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1896));
+					break;
+				case MainContextMenu.Upgrade:
+					toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1923));
+					break;
 				}
-				else {
-					ToolStripMenuItem toolStripMenuItem = new ToolStripMenuItem();
-					toolStripMenuItem.Text = key;
-					toolStripMenuItem.Tag = mainContextMenu;
-					toolStripMenuItem.Click += this.SmallContextMenuItem_Click;
-					switch (mainContextMenu) {
-					case MainContextMenu.Activate:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1758));
-						break;
-					case MainContextMenu.Hotkey:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1773));
-						break;
-					case MainContextMenu.Options:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1792));
-						break;
-					case MainContextMenu.ProTrialExpired:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1817));
-						break;
-					case MainContextMenu.StartProTrial:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1834));
-						break;
-					case MainContextMenu.RefreshHistory:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1861));
-						break;
-					case MainContextMenu.Update:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1896));
-						break;
-					case MainContextMenu.Upgrade:
-						toolStripMenuItem.Image = Utility.LoadImageResource(StringTable.GetString(1923));
-						break;
-					}
-					int num2 = contextMenuStrip.Items.Add(toolStripMenuItem);
-				}
+				contextMenuStrip.Items.Add(toolStripMenuItem);
 			}
 		}
 	}
