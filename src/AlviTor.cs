@@ -249,8 +249,7 @@ public partial class AlviTor : BandObject {
 	}
 
 	private void ApplyUpdateCheckSetting() {
-		bool checkForUpdates = Settings.Default.CheckForUpdates;
-		if (checkForUpdates) {
+		if (Settings.Default.CheckForUpdates) {
 			this.timerCheckForUpdates.Enabled = true;
 		}
 		else {
