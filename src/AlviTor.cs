@@ -127,14 +127,12 @@ public partial class AlviTor : BandObject {
 			base.IntegralSize = new Size(1, 1);
 			Assembly assembly = Assembly.GetExecutingAssembly();
 			Version version = assembly.GetName().Version;
-			string text = version.ToString();
 			if (Settings.Default.ApplicationVersion != version.ToString()) {
 				Settings.Default.Upgrade();
-				Settings.Default.ApplicationVersion = text;
+				Settings.Default.ApplicationVersion = version.ToString();
 				Settings.Default.Save();
 			}
 			try {
-				NotFoundPromptChoice notFoundPromptChoice = Settings.Default.NotFoundPromptChoice;
 				if (string.IsNullOrEmpty(Settings.Default.NotFoundPromptChoice.ToString())) {
 					Settings.Default.NotFoundPromptChoice = NotFoundPromptChoice.Search;
 				}
@@ -143,7 +141,6 @@ public partial class AlviTor : BandObject {
 				Settings.Default.NotFoundPromptChoice = NotFoundPromptChoice.Search;
 			}
 			try {
-				BookmarksAndHistoryChoice bookmarksAndHistoryChoice = Settings.Default.BookmarksAndHistoryChoice;
 				if (string.IsNullOrEmpty(Settings.Default.BookmarksAndHistoryChoice.ToString())) {
 					Settings.Default.BookmarksAndHistoryChoice = BookmarksAndHistoryChoice.BookmarksAndHistory;
 				}
