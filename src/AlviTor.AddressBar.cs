@@ -20,7 +20,7 @@ namespace AlviTor
             var sb = new StringBuilder(256);
             try
             {
-                bool result = SHGetSpecialFolderPath(IntPtr.Zero, sb, DropDownDelay, false);
+                SHGetSpecialFolderPath(IntPtr.Zero, sb, DropDownDelay, false);
             }
             catch
             {
@@ -35,7 +35,7 @@ namespace AlviTor
             var sb = new StringBuilder(256);
             try
             {
-                bool result = SHGetSpecialFolderPath(IntPtr.Zero, sb, ItemHeight, false);
+                SHGetSpecialFolderPath(IntPtr.Zero, sb, ItemHeight, false);
             }
             catch
             {
@@ -59,7 +59,7 @@ namespace AlviTor
                 var configurationForm = new ConfigurationForm(this, kryptonPalette.GetContentLongTextFont(PaletteContentStyle.HeaderSecondary, PaletteState.Tracking), licenseVerification, browsers, askRunAsAdmin, showInvalidLinkQuestion);
                 configurationForm.FormClosed += new FormClosedEventHandler(this.OnConfigurationFormClosed);
                 RaiseKeyPressed();
-                var result = configurationForm.ShowDialog();
+                configurationForm.ShowDialog();
                 configurationForm.Dispose();
 
                 if (licenseDisabled)
@@ -70,12 +70,12 @@ namespace AlviTor
                     }
                 }
 
-                var focus1 = kryptonComboBoxAddressBar.Focus();
-                var focus2 = kryptonComboBoxAddressBar.ComboBox.Focus();
+                kryptonComboBoxAddressBar.Focus();
+                kryptonComboBoxAddressBar.ComboBox.Focus();
             }
             catch (Exception ex)
             {
-                var result = MessageDialog.Show("Exception settings form:" + ex.ToString());
+                MessageDialog.Show("Exception settings form:" + ex.ToString());
             }
         }
 
@@ -130,8 +130,8 @@ namespace AlviTor
             kryptonComboBoxAddressBar.DroppedDown = false;
             UpdateDropDownItems(true);
 
-            var focus1 = kryptonComboBoxAddressBar.Focus();
-            var focus2 = kryptonComboBoxAddressBar.ComboBox.Focus();
+            kryptonComboBoxAddressBar.Focus();
+            kryptonComboBoxAddressBar.ComboBox.Focus();
             kryptonComboBoxAddressBar.Text = string.Empty;
             System.Threading.Thread.Sleep(100);
             SendKeys.SendWait("{F4}");
@@ -166,7 +166,7 @@ namespace AlviTor
                     this.firstRunChecked = true;
                     this.kryptonComboBoxAddressBar.IntegralHeight = !this.kryptonComboBoxAddressBar.IntegralHeight;
                     this.kryptonComboBoxAddressBar.IntegralHeight = !this.kryptonComboBoxAddressBar.IntegralHeight;
-                    IAsyncResult iaSyncResult = this.BeginInvoke(new VoidCallback(this.ShowDropDownAndFocus));
+                    this.BeginInvoke(new VoidCallback(this.ShowDropDownAndFocus));
                 }
             }
             else
@@ -176,7 +176,7 @@ namespace AlviTor
                     this.firstRunChecked = true;
                     this.kryptonComboBoxAddressBar.IntegralHeight = !this.kryptonComboBoxAddressBar.IntegralHeight;
                     this.kryptonComboBoxAddressBar.IntegralHeight = !this.kryptonComboBoxAddressBar.IntegralHeight;
-                    IAsyncResult iaSyncResult = this.BeginInvoke(new VoidCallback(this.ShowDropDownAndFocus));
+                    this.BeginInvoke(new VoidCallback(this.ShowDropDownAndFocus));
                 }
                 else
                 {
@@ -422,7 +422,7 @@ namespace AlviTor
                 {
                     Properties.Settings.Default.DateLastCheckedForUpdates = DateTime.Now;
                     Properties.Settings.Default.Save();
-                    var checkedForUpdates = Utility.CheckForUpdates(true);
+                    Utility.CheckForUpdates(true);
                 }
             }
             catch
