@@ -153,10 +153,10 @@ namespace AlviTor
 
             if ((keyStateLeftAlt.IsPressed || keyStateRightAlt.IsPressed) && !keyStateDownArrow.IsPressed && !keyStateUpArrow.IsPressed)
             {
-                var controlShiftState = KeyboardInfo.GetKeyState(Keys.ShiftKey);
-                var controlAltState = KeyboardInfo.GetKeyState(Keys.ControlKey);
+                var shiftState = KeyboardInfo.GetKeyState(Keys.ShiftKey);
+                var controlState = KeyboardInfo.GetKeyState(Keys.ControlKey);
 
-                if (controlShiftState.IsPressed || controlAltState.IsPressed)
+                if (shiftState.IsPressed || controlState.IsPressed)
                 {
                     UpdateDropDownItems(false);
                     PopulateComboBoxWithTypedUrls(false, false);
