@@ -331,12 +331,12 @@ namespace AlviTor
                 {
                     if (this.kryptonComboBoxAddressBar.SelectedItem != null && Utility.OverHistoryLimit(this.licenseVerification))
                     {
-                        string str = this.kryptonComboBoxAddressBar.SelectedItem.ToString();
-                        Utility.RemoveFileComment(str, "URL=", false);
-                        Utility.RemoveFileBookmark(str, ".url");
+                        string itemText = this.kryptonComboBoxAddressBar.SelectedItem.ToString();
+                        Utility.RemoveFileComment(itemText, "URL=", false);
+                        Utility.RemoveFileBookmark(itemText, ".url");
                         foreach (KryptonListItem item in this.kryptonComboBoxAddressBar.Items)
                         {
-                            if (string.Compare(item.ShortText, str, true) == 0)
+                            if (string.Compare(item.ShortText, itemText, true) == 0)
                             {
                                 this.kryptonComboBoxAddressBar.Items.Remove(item);
                                 break;
