@@ -501,7 +501,7 @@ namespace AlviTor
         {
             try
             {
-                this.PopulateComboBoxifNeeded(e, (bool)e.Argument);
+                this.PopulateComboBoxIfNeeded(e, (bool)e.Argument);
             }
             catch (Exception ex)
             {

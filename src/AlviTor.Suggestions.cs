@@ -27,7 +27,7 @@ namespace AlviTor
         /// Fills the list (on the populate worker) with the band's history and the collected items, and when asked
         /// fetches the favicons of the web items and fills it again with them.
         /// </summary>
-        private void PopulateComboBoxifNeeded(DoWorkEventArgs e, bool callPopulateAgainAfterGettingIcons)
+        private void PopulateComboBoxIfNeeded(DoWorkEventArgs e, bool callPopulateAgainAfterGettingIcons)
         {
             List<string> items = this.IsHandleCreated ? this.CollectAutoCompleteItems(string.Empty) : null;
             if (items == null)
@@ -57,7 +57,7 @@ namespace AlviTor
             if (callPopulateAgainAfterGettingIcons)
             {
                 this.PreloadFavIcons(items.FindAll(Utility.IsUri));
-                this.PopulateComboBoxifNeeded(e, false);
+                this.PopulateComboBoxIfNeeded(e, false);
             }
         }
 
