@@ -278,7 +278,7 @@ namespace AlviTor
             if (browsers != null)
             {
                 //Add browser items to queue.
-                foreach (BaseBrowser fox in browsers)
+                foreach (BaseBrowser browser in browsers)
                 {
                     Utility.LogInfo(Resources.QueueUpBrowser);
 
@@ -288,12 +288,12 @@ namespace AlviTor
                         return null;
                     }
 
-                    using (PerformanceTester performBrowserItems = new PerformanceTester(Resources.QueueUpBrowserItems + fox.BrowserType))
+                    using (PerformanceTester performBrowserItems = new PerformanceTester(Resources.QueueUpBrowserItems + browser.BrowserType))
                     {
-                        if (fox.ItemsNeedUpdated)
+                        if (browser.ItemsNeedUpdated)
                         {
-                            fox.Populate();
-                            fox.ItemsNeedUpdated = false;
+                            browser.Populate();
+                            browser.ItemsNeedUpdated = false;
                         }
 
                         //Check for cancellation.
@@ -306,17 +306,17 @@ namespace AlviTor
                         if (Properties.Settings.Default.BookmarksAndHistoryChoice == BookmarksAndHistoryChoice.History &&
                             Utility.IsPro(licenseVerification))
                         {
-                            itemsPrepared.AddRange(fox.ItemsHistory.Keys);
+                            itemsPrepared.AddRange(browser.ItemsHistory.Keys);
                         }
                         else if (Properties.Settings.Default.BookmarksAndHistoryChoice == BookmarksAndHistoryChoice.Bookmarks &&
                             Utility.IsPro(licenseVerification))
                         {
-                            itemsPrepared.AddRange(fox.ItemsBookmarks.Keys);
+                            itemsPrepared.AddRange(browser.ItemsBookmarks.Keys);
                         }
                         else
                         {
-                            itemsPrepared.AddRange(fox.ItemsHistory.Keys);
-                            itemsPrepared.AddRange(fox.ItemsBookmarks.Keys);
+                            itemsPrepared.AddRange(browser.ItemsHistory.Keys);
+                            itemsPrepared.AddRange(browser.ItemsBookmarks.Keys);
                         }
                     }
 
