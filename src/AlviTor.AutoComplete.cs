@@ -175,7 +175,7 @@ namespace AlviTor
 
             foreach (string historyItem in paths)
             {
-                Image image = favIconList.GetURLFavIconImage(historyItem, true);
+                favIconList.GetURLFavIconImage(historyItem, true);
             }
         }
 
@@ -507,14 +507,11 @@ namespace AlviTor
                         string.Empty : Path.DirectorySeparatorChar.ToString()));
                 }
 
-                string folderpath;
-
                 if (Directory.Exists(path))
                 {
                     foreach (string directory in Directory.GetDirectories(path))
                     {
-                        folderpath = directory;
-                        items.AddRange(GetFolderEntryNames(new DirectoryInfo(folderpath)));
+                        items.AddRange(GetFolderEntryNames(new DirectoryInfo(directory)));
                     }
                 }
             }
@@ -545,8 +542,7 @@ namespace AlviTor
                 {
                     foreach (FileSystemInfo fsItem in directory.GetFileSystemInfos())
                     {
-                        string fileSystemItem = fsItem.Name;
-                        items.Add(fileSystemItem);
+                        items.Add(fsItem.Name);
                     }
                 }
                 catch (Exception ex)
@@ -562,8 +558,7 @@ namespace AlviTor
 
                     foreach (FileSystemInfo fsItem in commonDirectory.GetFileSystemInfos())
                     {
-                        string fileSystemItem = fsItem.Name;
-                        items.Add(fileSystemItem);
+                        items.Add(fsItem.Name);
                     }
                 }
                 catch (Exception ex)
