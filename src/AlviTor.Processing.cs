@@ -16,18 +16,18 @@ namespace AlviTor
         /// Opens each of the semicolon separated links. Several web addresses are
         /// opened together in the default browser, everything else is opened one by one.
         /// </summary>
-        /// <param name="linksAtATime">The links at a time.</param>
-        /// <param name="TalvaBexBaseAddres">The talvabex base addres.</param>
+        /// <param name="links">The links.</param>
+        /// <param name="searchText">The search text.</param>
         /// <param name="fShowErrorMessages">if set to <c>true</c> [f show error messages].</param>
         /// <returns><c>true</c> if successful, <c>false</c> otherwise.</returns>
-        private bool HandleCommandLine(string linksAtATime, string TalvaBexBaseAddres, bool fShowErrorMessages)
+        private bool HandleCommandLine(string links, string searchText, bool fShowErrorMessages)
         {
-            string[] SplitLinks = linksAtATime.Split(';');
+            string[] SplitLinks = links.Split(';');
             if (SplitLinks.Length <= 0)
                 return false;
 
             for (int i = 0; i < SplitLinks.Length; ++i)
-                SplitLinks[i] = EncodeSearchTerm(SplitLinks[i], TalvaBexBaseAddres);
+                SplitLinks[i] = EncodeSearchTerm(SplitLinks[i], searchText);
 
             List<string> Urls = new List<string>();
             List<string> URIs = new List<string>();
@@ -190,17 +190,17 @@ namespace AlviTor
         /// Puts the search term found in the second string into the search placeholder of the link.
         /// </summary>
         /// <param name="s">The s.</param>
-        /// <param name="Directory">The directory.</param>
+        /// <param name="searchText">The search text.</param>
         /// <returns></returns>
-        private string EncodeSearchTerm(string s, string Directory)
+        private string EncodeSearchTerm(string s, string searchText)
         {
             string commandToRun = String.Empty;
-            int index = Directory.IndexOf(_RUN);
+            int index = searchText.IndexOf(_RUN);
 
             if (index == -1)
                 return Regex.Replace(s, _URI_ENCODE_REGEX_STRING, "", RegexOptions.IgnoreCase).Trim();
             else
-                commandToRun = Directory.Substring(index).Trim();
+                commandToRun = searchText.Substring(index).Trim();
 
             if (Utility.ValidURIOrURL(Regex.Replace(s, _URI_ENCODE_REGEX_STRING, "", RegexOptions.IgnoreCase).Trim()))
             {
