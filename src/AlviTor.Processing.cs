@@ -135,23 +135,23 @@ namespace AlviTor
         /// <summary>
         /// Opens a URL, a directory or a command line.
         /// </summary>
-        /// <param name="Path">
+        /// <param name="path">
         /// The path.
         /// </param>
         /// <param name="fShowErrorMessages">
         /// The f show error messages.
         /// </param>
-        private void OpenFileOrDirectory(string Path, bool fShowErrorMessages)
+        private void OpenFileOrDirectory(string path, bool fShowErrorMessages)
         {
-            if (Utility.ValidURIOrURL(Path))
+            if (Utility.ValidURIOrURL(path))
             {
-                Utility.ExecuteProcess(Path, fShowErrorMessages);
+                Utility.ExecuteProcess(path, fShowErrorMessages);
             }
             else
             {
-                if (Directory.Exists(Path))
+                if (Directory.Exists(path))
                 {
-                    Utility.ExecuteProcess(Path, fShowErrorMessages);
+                    Utility.ExecuteProcess(path, fShowErrorMessages);
                 }
                 else
                 {
@@ -159,7 +159,7 @@ namespace AlviTor
                     {
                         string FileName = String.Empty;
                         string CommandArguments = String.Empty;
-                        string FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.FirstSpace);
+                        string FullCommand = SplitCommand(ref path, ref FileName, ref CommandArguments, Arguments.FirstSpace);
 
                         try
                         {
@@ -169,14 +169,14 @@ namespace AlviTor
                         {
                             try
                             {
-                                Path = FullCommand;
-                                FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.RegEx);
+                                path = FullCommand;
+                                FullCommand = SplitCommand(ref path, ref FileName, ref CommandArguments, Arguments.RegEx);
                                 Utility.ExecuteProcess(FileName.Trim(), CommandArguments, fShowErrorMessages);
                             }
                             catch
                             {
-                                Path = FullCommand;
-                                FullCommand = SplitCommand(ref Path, ref FileName, ref CommandArguments, Arguments.Executable);
+                                path = FullCommand;
+                                FullCommand = SplitCommand(ref path, ref FileName, ref CommandArguments, Arguments.Executable);
                                 Utility.ExecuteProcess(FileName.Trim(), CommandArguments, fShowErrorMessages);
                            }
                         }
