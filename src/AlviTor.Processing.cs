@@ -324,14 +324,14 @@ namespace AlviTor
         /// Builds a URL from the link, the given prefix and the given ending, and opens it
         /// </summary>
         /// <param name="link"></param>
-        /// <param name="UrlType"></param>
-        /// <param name="url"></param>
+        /// <param name="ending"></param>
+        /// <param name="prefix"></param>
         /// <param name="fShowErrorMessages"></param>
         /// <returns></returns>
-        private bool TryOpenUrl(string link, string UrlType, string url, bool fShowErrorMessages)
+        private bool TryOpenUrl(string link, string ending, string prefix, bool fShowErrorMessages)
         {
             Utility.LogInfo(_CHECKFORURL);
-            if (!String.IsNullOrEmpty(UrlType) && !String.IsNullOrEmpty(url))
+            if (!String.IsNullOrEmpty(ending) && !String.IsNullOrEmpty(prefix))
             {
                 try
                 {
@@ -340,31 +340,31 @@ namespace AlviTor
                     {
                         if (!link.StartsWith(_MAILTO, StringComparison.OrdinalIgnoreCase))
                         {
-                            if (link.EndsWith(UrlType, StringComparison.OrdinalIgnoreCase))
+                            if (link.EndsWith(ending, StringComparison.OrdinalIgnoreCase))
                             {
-                                link = _HTTP + url + link;
+                                link = _HTTP + prefix + link;
                             }
                             else
                             {
-                                link = _HTTP + url + link + UrlType;
+                                link = _HTTP + prefix + link + ending;
                             }
                         }
                         else
                         {
-                            if (link.EndsWith(UrlType, StringComparison.OrdinalIgnoreCase))
+                            if (link.EndsWith(ending, StringComparison.OrdinalIgnoreCase))
                             {
                                 link = _HTTP + link;
                             }
                             else
                             {
-                                link = _HTTP + link + UrlType;
+                                link = _HTTP + link + ending;
                             }
                         }
                     }
                     else
                     {
-                        if (!link.EndsWith(UrlType, StringComparison.OrdinalIgnoreCase))
-                            link = link + UrlType;
+                        if (!link.EndsWith(ending, StringComparison.OrdinalIgnoreCase))
+                            link = link + ending;
                     }
 
                     if (link.EndsWith(_TRAILING_FORWARD_SLASH))
