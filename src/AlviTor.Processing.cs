@@ -568,8 +568,8 @@ namespace AlviTor
 
             try
             {
-                string urlWithoutPowerShellCommand = String.Empty;
-                string URLWithoutRun = String.Empty;
+                string keyword = String.Empty;
+                string searchTerm = String.Empty;
 
                 int index = link.IndexOf(_RUN);
                 if (index == -1)
@@ -577,16 +577,16 @@ namespace AlviTor
                     return false;
                 }
 
-                urlWithoutPowerShellCommand = link.Substring(0, index).Trim();
-                URLWithoutRun = link.Substring(index).Trim();
+                keyword = link.Substring(0, index).Trim();
+                searchTerm = link.Substring(index).Trim();
 
                 string searchCommand = String.Empty;
-                returnValue = TryGetRegistryPath(urlWithoutPowerShellCommand, ref searchCommand);
+                TryGetRegistryPath(keyword, ref searchCommand);
 
                 try
                 {
-                    URLWithoutRun = HttpUtility.UrlEncode(URLWithoutRun);
-                    searchCommand = Regex.Replace(searchCommand, _URI_ENCODE_REGEX_STRING, URLWithoutRun, RegexOptions.IgnoreCase);
+                    searchTerm = HttpUtility.UrlEncode(searchTerm);
+                    searchCommand = Regex.Replace(searchCommand, _URI_ENCODE_REGEX_STRING, searchTerm, RegexOptions.IgnoreCase);
                     Utility.ExecuteProcess(searchCommand, fShowErrorMessages);
                     AddStringToAutoCompleteCollection(searchCommand, searchCommand, URLType.Url, DisplayCommand.DisplayFullCommandStoreFullCommand);
                     returnValue = true;
