@@ -278,9 +278,7 @@ namespace AlviTor
             try
             {
                 DirectoryInfo di = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.StartMenu));
-                String FilenameToLaunch = String.Empty;
-
-                FilenameToLaunch = GetFilenameFromDirectory(di, link.ToLower());
+                String FilenameToLaunch = GetFilenameFromDirectory(di, link.ToLower());
 
                 if (String.IsNullOrEmpty(FilenameToLaunch))
                 {
