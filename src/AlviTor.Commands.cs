@@ -364,7 +364,7 @@ namespace AlviTor
 
 		private string ExtractExecutablePath(string path)
 		{
-			string SearchDisplayType = path;
+			string executablePath = path;
 			int index = path.IndexOf(" ");
 			if (-1 != index)
 			{
@@ -376,26 +376,26 @@ namespace AlviTor
 						string executable = match.Captures[0].ToString();
 						if (path.StartsWith(executable))
 						{
-							SearchDisplayType = executable;
+							executablePath = executable;
 						}
 						else
 						{
-							SearchDisplayType = path.Substring(0, index).Trim();
+							executablePath = path.Substring(0, index).Trim();
 						}
 					}
 					else
 					{
 						string arguments = string.Empty;
-						SplitCommand(ref path, ref SearchDisplayType, ref arguments, Arguments.Executable);
+						SplitCommand(ref path, ref executablePath, ref arguments, Arguments.Executable);
 					}
 				}
 				catch
 				{
-					SearchDisplayType = path.Substring(0, index).Trim();
+					executablePath = path.Substring(0, index).Trim();
 				}
 			}
 
-			return SearchDisplayType;
+			return executablePath;
 		}
 	}
 }
