@@ -127,8 +127,7 @@ namespace AlviTor
                     catch { }
                 }
             }
-            MethodInvoker SetupAutoCompleteCollectionInvoker = new MethodInvoker(SetupAutoCompleteCollection);
-            Invoke(SetupAutoCompleteCollectionInvoker);
+            Invoke(new MethodInvoker(SetupAutoCompleteCollection));
             return true;
         }
 
