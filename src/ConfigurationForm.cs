@@ -124,7 +124,6 @@ namespace AlviTor
                 Utility.LogException("Failed to add custom palette.", ex, true);
             }
 
-            var customPalettePath = Settings.Default.CustomPalettePath;
             var setCustomPalette = (Settings.Default.Palette == PaletteMode.Custom);
 
             // select the saved color scheme
@@ -280,7 +279,7 @@ namespace AlviTor
             this.ThirdChoiceRadio.Checked = true;
             this.SecondChoiceRadio.Checked = true;
             this.FirstChoiceRadio.Checked = true;
-            this.ProxyPortNumeric.Value = (decimal)Settings.Default.ProxyPort;
+            this.ProxyPortNumeric.Value = Settings.Default.ProxyPort;
             this.ProxyPasswordTextBox.Text = Settings.Default.ProxyPassword;
             this.hkControl1.Hotkey = Keys.A;
             this.hkControl1.HotkeyModifiers = Keys.Shift | Keys.Control;
@@ -328,7 +327,7 @@ namespace AlviTor
 
             // wire event
             ShowThePrintDialog += new ShowThePrintDialogEventHandler(PrintGridPreview);
-            var result = BeginInvoke(this.printDialogHandler, openPrint);
+            BeginInvoke(this.printDialogHandler, openPrint);
             ShowThePrintDialog -= new ShowThePrintDialogEventHandler(PrintGridPreview);
             return true;
         }
@@ -369,7 +368,7 @@ namespace AlviTor
         {
             if (this.EntriesGrid.Rows.Count > 0)
             {
-                bool shown = ShowPrintDialogAsync();
+                ShowPrintDialogAsync();
                 return;
             }
 
