@@ -163,9 +163,8 @@ namespace AlviTor
                 }
             }
 
-            string merge = fileName;
-            string merge2 = (isUser) ? "User" : string.Empty;
-            KryptonListItem newItem = new KryptonListItem(merge, merge2);
+            string longText = (isUser) ? "User" : string.Empty;
+            KryptonListItem newItem = new KryptonListItem(fileName, longText);
             newItem.Tag = filePath;
             this.PaletteComboBox.Items.Add(newItem);
         }
