@@ -337,16 +337,16 @@ namespace AlviTor
         /// <param name="dialog">The dialog.</param>
         private void PrintGridPreview(object dialog)
         {
-            GridPrintSettings ppdi = new GridPrintSettings();
-            ppdi.URLToPrint = "IPC_BOOKMARKLET_HEADER_PRINT";
-            ppdi.TitleFormat = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
-            ppdi.SetHeaderOnEveryPage = true;
-            ppdi.SetFooterOnEveryPage = true;
-            ppdi.PrintNumbersOnEachPage = false;
-            ppdi.HeaderAlignment = (StringAlignment.Near);
-            ppdi.CellFormating = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
-            ppdi.HeaderIcon = new Icon(Utility.GetIcon("page_add.ico"));
-            ppdi.PrintPreviewDataGridView(this.EntriesGrid);
+            GridPrintSettings printSettings = new GridPrintSettings();
+            printSettings.URLToPrint = "IPC_BOOKMARKLET_HEADER_PRINT";
+            printSettings.TitleFormat = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
+            printSettings.SetHeaderOnEveryPage = true;
+            printSettings.SetFooterOnEveryPage = true;
+            printSettings.PrintNumbersOnEachPage = false;
+            printSettings.HeaderAlignment = (StringAlignment.Near);
+            printSettings.CellFormating = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
+            printSettings.HeaderIcon = new Icon(Utility.GetIcon("page_add.ico"));
+            printSettings.PrintPreviewDataGridView(this.EntriesGrid);
         }
 
         /// <summary>
