@@ -85,8 +85,8 @@ namespace AlviTor
         {
             this.PaletteComboBox.Items.Clear();
 
-            var paletteEnums = Enum.GetNames(typeof(PaletteMode));
-            foreach (var palette in paletteEnums)
+            var paletteNames = Enum.GetNames(typeof(PaletteMode));
+            foreach (var palette in paletteNames)
             {
                 switch (((PaletteMode)Enum.Parse(typeof(PaletteMode), palette)))
                 {
@@ -107,14 +107,14 @@ namespace AlviTor
             // now add custom palettes
             try
             {
-                var palleteResources = System.IO.Directory.GetFiles(Utility.GetCurrentExecutablDirectory(), "*.qk4");
-                foreach (var filePath in palleteResources)
+                var paletteFiles = System.IO.Directory.GetFiles(Utility.GetCurrentExecutablDirectory(), "*.qk4");
+                foreach (var filePath in paletteFiles)
                 {
                     UpdatePaletteItem(filePath, false);
                 }
                 
-                var palleteUserResources = System.IO.Directory.GetFiles(Utility.GetUserPaletteDirectory(), "*.qk4");
-                foreach (var filePath in palleteUserResources)
+                var userPaletteFiles = System.IO.Directory.GetFiles(Utility.GetUserPaletteDirectory(), "*.qk4");
+                foreach (var filePath in userPaletteFiles)
                 {
                     UpdatePaletteItem(filePath, true);
                 }
