@@ -338,7 +338,7 @@ namespace AlviTor
         private void PrintGridPreview(object dialog)
         {
             GridPrintSettings printSettings = new GridPrintSettings();
-            printSettings.URLToPrint = "IPC_BOOKMARKLET_HEADER_PRINT";
+            printSettings.Title = "IPC_BOOKMARKLET_HEADER_PRINT";
             printSettings.TitleFormat = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
             printSettings.SetHeaderOnEveryPage = true;
             printSettings.SetFooterOnEveryPage = true;

@@ -14,7 +14,7 @@ namespace AlviTor
         private int nextRow;
         private int pageNumber;
 
-        public string URLToPrint { get; set; }
+        public string Title { get; set; }
         public StringFormatFlags TitleFormat { get; set; }
         public bool SetHeaderOnEveryPage { get; set; }
         public bool SetFooterOnEveryPage { get; set; }
@@ -30,7 +30,7 @@ namespace AlviTor
         {
             this.grid = grid;
             this.nextRow = this.pageNumber = 0;
-            using (PrintDocument document = new PrintDocument { DocumentName = this.URLToPrint })
+            using (PrintDocument document = new PrintDocument { DocumentName = this.Title })
             {
                 if (document.PrinterSettings.IsValid)
                 {
@@ -81,7 +81,7 @@ namespace AlviTor
                 using (StringFormat format = new StringFormat(this.TitleFormat) { Alignment = this.HeaderAlignment })
                 {
                     graphics.DrawIcon(this.HeaderIcon, bounds.Left, (int)y);
-                    graphics.DrawString(this.URLToPrint, titleFont, Brushes.Black, new RectangleF(bounds.Left + 24, y, bounds.Width - 24, titleFont.Height), format);
+                    graphics.DrawString(this.Title, titleFont, Brushes.Black, new RectangleF(bounds.Left + 24, y, bounds.Width - 24, titleFont.Height), format);
                     y += titleFont.Height + font.Height;
                 }
             }
