@@ -344,7 +344,7 @@ namespace AlviTor
             printSettings.SetFooterOnEveryPage = true;
             printSettings.PrintNumbersOnEachPage = false;
             printSettings.HeaderAlignment = (StringAlignment.Near);
-            printSettings.CellFormating = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
+            printSettings.CellFormatting = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
             printSettings.HeaderIcon = new Icon(Utility.GetIcon("page_add.ico"));
             printSettings.PrintPreviewDataGridView(this.EntriesGrid);
         }

@@ -20,7 +20,7 @@ namespace AlviTor
         public bool SetFooterOnEveryPage { get; set; }
         public bool PrintNumbersOnEachPage { get; set; }
         public StringAlignment HeaderAlignment { get; set; }
-        public StringFormatFlags CellFormating { get; set; }
+        public StringFormatFlags CellFormatting { get; set; }
         public Icon HeaderIcon { get; set; }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace AlviTor
             }
 
             float width = bounds.Width / (float)this.grid.Columns.Count;
-            using (StringFormat format = new StringFormat(this.CellFormating))
+            using (StringFormat format = new StringFormat(this.CellFormatting))
             {
                 for (int column = 0; column < this.grid.Columns.Count; column++)
                 {
