@@ -15,12 +15,12 @@ namespace AlviTor
     {
         #region Public Methods
 
-        private static string GetPrimaryFolderPath()
+        private static string GetCommonDesktopFolderPath()
         {
             var sb = new StringBuilder(256);
             try
             {
-                SHGetSpecialFolderPath(IntPtr.Zero, sb, DropDownDelay, false);
+                SHGetSpecialFolderPath(IntPtr.Zero, sb, CsidlCommonDesktopDirectory, false);
             }
             catch
             {
@@ -30,12 +30,12 @@ namespace AlviTor
             return sb.ToString();
         }
 
-        private static string GetSecondaryFolderPath()
+        private static string GetCommonStartMenuFolderPath()
         {
             var sb = new StringBuilder(256);
             try
             {
-                SHGetSpecialFolderPath(IntPtr.Zero, sb, ItemHeight, false);
+                SHGetSpecialFolderPath(IntPtr.Zero, sb, CsidlCommonStartMenu, false);
             }
             catch
             {

@@ -456,7 +456,7 @@ namespace AlviTor
             List<string> items = new List<string>();
 
             //Get items from folders.
-            foreach (string folder in new string[] { Environment.GetFolderPath(Environment.SpecialFolder.StartMenu), GetSecondaryFolderPath() })
+            foreach (string folder in new string[] { Environment.GetFolderPath(Environment.SpecialFolder.StartMenu), GetCommonStartMenuFolderPath() })
             {
                 //Mono has no start menu folders.
                 if (folder.Length > 0)
@@ -554,7 +554,7 @@ namespace AlviTor
                 try
                 {
                     DirectoryInfo commonDirectory;
-                    commonDirectory = new DirectoryInfo(GetPrimaryFolderPath());
+                    commonDirectory = new DirectoryInfo(GetCommonDesktopFolderPath());
 
                     foreach (FileSystemInfo fsItem in commonDirectory.GetFileSystemInfos())
                     {

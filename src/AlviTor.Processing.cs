@@ -281,7 +281,7 @@ namespace AlviTor
 
                 if (String.IsNullOrEmpty(FilenameToLaunch))
                 {
-                    di = new DirectoryInfo(GetSecondaryFolderPath());
+                    di = new DirectoryInfo(GetCommonStartMenuFolderPath());
                     FilenameToLaunch = GetFilenameFromDirectory(di, link.ToLower());
                 }
 
@@ -450,7 +450,7 @@ namespace AlviTor
                     }
                     else
                     {
-                        string TMPpath = GetPrimaryFolderPath();
+                        string TMPpath = GetCommonDesktopFolderPath();
                         string file = string.Empty;
                         if (!string.IsNullOrEmpty(TMPpath))
                         {

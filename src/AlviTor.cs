@@ -31,9 +31,9 @@ using Resources = AlviTor.Properties.Resources;
 namespace AlviTor {
 [Guid("9F1411FE-697A-4345-B2FB-16E187F4B95F"), BandObjectAttribute("TalvaBex Address Bar", BandObjectStyle.TaskbarToolBar, HelpText = "TalvaBex Address Bar"), ComVisible(true)]
 public partial class AlviTor : BandObject {
-	private const int DropDownDelay = 25;
+	private const int CsidlCommonDesktopDirectory = 25;
 
-	private const int ItemHeight = 22;
+	private const int CsidlCommonStartMenu = 22;
 
 	private bool isInitialized;
 
