@@ -45,7 +45,7 @@ namespace AlviTor
             return sb.ToString();
         }
         
-        private void HandleInitialLoad(object sender, EventArgs e)
+        private void OnOptionsButtonClick(object sender, EventArgs e)
         {
             ShowConfigurationForm(false, false);
         }
@@ -92,7 +92,7 @@ namespace AlviTor
 
         #region Events
 
-        private void HandleAddressBarRefresh(object sender, EventArgs e)
+        private void OnGoButtonClick(object sender, EventArgs e)
         {
             Utility.LogInfo("Displaying settings with shift key");
             LinkListItem(null, null);

@@ -63,13 +63,13 @@ namespace AlviTor
             //
             this.btnGo.Image = Resources.forward;
             this.btnGo.ToolTipTitle = "Go";
-            this.btnGo.Click += new EventHandler(this.HandleAddressBarRefresh);
+            this.btnGo.Click += new EventHandler(this.OnGoButtonClick);
             //
             // btnOptions
             //
             this.btnOptions.Image = Resources.advanced;
             this.btnOptions.ToolTipTitle = "Options";
-            this.btnOptions.Click += new EventHandler(this.HandleInitialLoad);
+            this.btnOptions.Click += new EventHandler(this.OnOptionsButtonClick);
             //
             // kryptonComboBoxAddressBar
             //
