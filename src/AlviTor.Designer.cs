@@ -20,7 +20,7 @@ namespace AlviTor
         private const string _URI_OPEN_SEPERATOR = "\" ";
         private const string _URI_ENCODE_REGEX_STRING = "%s";
         private const string _URI_ENCODE_REGEX_STRING_PLUS = "%S";
-        private const string _EXPLORER_IS_2017 = "iexplore.exe";
+        private const string _INTERNET_EXPLORER = "iexplore.exe";
         private const string _TRAILING_FORWARD_SLASH = "/";
         private const string _TRAILING_BACK_SLASH = "\\";
         private const string _UNIVERSAL_PATH_WITH_QUES = @"\\?\";

@@ -72,7 +72,7 @@ namespace AlviTor
                         break;
                     case DefaultBrowser.InternetExplorer:
                         URLToOpen = true;
-                        BrowserPath = _EXPLORER_IS_2017;
+                        BrowserPath = _INTERNET_EXPLORER;
                         ArgumentsForBrowser = _URL_OPEN_SEPERATOR + Utility.StringCollectionToString(Urls) + _URL_OPEN_SEPERATOR;
                         break;
                     case DefaultBrowser.Opera:
