@@ -370,7 +370,7 @@ namespace AlviTor
 			{
 				try
 				{
-					Match match = Utility.GetKeywords().Match(path);
+					Match match = Utility.GetExecutableRegex().Match(path);
 					if (match.Success)
 					{
 						string executable = match.Captures[0].ToString();

@@ -177,7 +177,7 @@ namespace AlviTor
             int index = command.IndexOf(' ');
             if (splitBy == Arguments.RegEx)
             {
-                Match match = Utility.GetKeywords().Match(command);
+                Match match = Utility.GetExecutableRegex().Match(command);
                 index = match.Success ? match.Length : -1;
             }
             else if (splitBy == Arguments.Executable)

@@ -107,7 +107,7 @@ namespace AlviTor
             // now add custom palettes
             try
             {
-                var paletteFiles = System.IO.Directory.GetFiles(Utility.GetCurrentExecutablDirectory(), "*.qk4");
+                var paletteFiles = System.IO.Directory.GetFiles(Utility.GetCurrentExecutableDirectory(), "*.qk4");
                 foreach (var filePath in paletteFiles)
                 {
                     UpdatePaletteItem(filePath, false);

@@ -30,7 +30,7 @@ namespace AlviTor
             LogInfo("Starting " + file + " " + arguments);
             try
             {
-                string local = windows ? file : Path.Combine(GetCurrentExecutablDirectory(), file);
+                string local = windows ? file : Path.Combine(GetCurrentExecutableDirectory(), file);
                 try
                 {
                     Process.Start(new ProcessStartInfo(File.Exists(local) ? local : file, arguments) { UseShellExecute = windows, Verb = verb });
@@ -111,7 +111,7 @@ namespace AlviTor
                 command = key?.GetValue(string.Empty) as string ?? Environment.GetEnvironmentVariable("BROWSER") ?? string.Empty;
             }
 
-            Match match = GetKeywords().Match(command);
+            Match match = GetExecutableRegex().Match(command);
             return (match.Success ? match.Value : command.Split(' ')[0]).Trim('"');
         }
 

@@ -157,7 +157,7 @@ namespace AlviTor
         /// <summary>
         /// The expression that finds the program at the start of a command line.
         /// </summary>
-        internal static Regex GetKeywords()
+        internal static Regex GetExecutableRegex()
         {
             return executableRegex;
         }
@@ -170,7 +170,7 @@ namespace AlviTor
             return ".html";
         }
 
-        internal static string GetCurrentExecutablDirectory()
+        internal static string GetCurrentExecutableDirectory()
         {
             return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
