@@ -400,12 +400,12 @@ namespace AlviTor
                     "::{20D04FE0-3AEA-1069-A2D8-08002B30309D}", //My Computer.
                     Resources.NetworkConnectionName,
                     Resources.ControlForConnectToNetworkFolderName,
-                    Resources.VistaFolderLabel7,
-                    Resources.VistaFolderLabel8,
-                    Resources.VistaFolderLabel9,
-                    Resources.VistaFolderLabel10,
-                    Resources.VistaFolderLabel11,
-                    Resources.VistaFolderLabel12
+                    Resources.DownloadsLabel,
+                    Resources.MusicLabel,
+                    Resources.PicturesLabel,
+                    Resources.VideosLabel,
+                    Resources.DesktopLabel,
+                    Resources.DocumentsLabel
                 });
             }
             else
@@ -414,30 +414,30 @@ namespace AlviTor
                     Resources.MyComputerLabel,
                     Resources.MyNetworkPlacesName,
                     Resources.ControlForConnectToNetworkFolderName,
-                    Resources.XpFolderLabel5
+                    Resources.MyPicturesLabel
                 });
             }
 
             //Add the shell folder paths that could be found.
-            firstFolderPath = GetShellFolderPath(Resources.ShellFolderKey1);
+            firstFolderPath = GetShellFolderPath(Resources.PersonalShellFolderKey);
             if (!string.IsNullOrEmpty(firstFolderPath) && firstFolderPath != Resources.ShellFolderNotFound)
             {
                 items.Add(firstFolderPath);
             }
 
-            secondFolderPath = GetShellFolderPath(Resources.ShellFolderKey2);
+            secondFolderPath = GetShellFolderPath(Resources.FavoritesShellFolderKey);
             if (!string.IsNullOrEmpty(secondFolderPath) && secondFolderPath != Resources.ShellFolderNotFound)
             {
                 items.Add(secondFolderPath);
             }
 
-            thirdFolderPath = GetShellFolderPath(Resources.ShellFolderKey2);
+            thirdFolderPath = GetShellFolderPath(Resources.FavoritesShellFolderKey);
             if (!string.IsNullOrEmpty(thirdFolderPath) && thirdFolderPath != Resources.ShellFolderNotFound)
             {
                 items.Add(thirdFolderPath);
             }
 
-            fourthFolderPath = GetShellFolderPath(Resources.ShellFolderKey3);
+            fourthFolderPath = GetShellFolderPath(Resources.MyMusicShellFolderKey);
             if (!string.IsNullOrEmpty(fourthFolderPath) && fourthFolderPath != Resources.ShellFolderNotFound)
             {
                 items.Add(fourthFolderPath);
