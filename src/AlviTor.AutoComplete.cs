@@ -250,8 +250,8 @@ namespace AlviTor
             }
 
             //Add special folder names.
-            Utility.LogInfo(Resources.QueueUpMicrosoftBrowserStatus);
-            using (PerformanceTester performIE = new PerformanceTester(Resources.QueueUpMicrosoftBrowserStatus))
+            Utility.LogInfo(Resources.QueueUpSpecialFolders);
+            using (PerformanceTester performSpecialFolders = new PerformanceTester(Resources.QueueUpSpecialFolders))
             {
                 items.Add(GetSpecialFolderNames());
             }
@@ -547,7 +547,7 @@ namespace AlviTor
                 }
                 catch (Exception ex)
                 {
-                    Utility.LogException(Resources.ExceptionOnDesktop1, ex);
+                    Utility.LogException(Resources.ExceptionReadingDesktopFolder, ex);
                 }
 
                 // Added Working Desktop Folder Items 29/05/2013.
@@ -563,12 +563,12 @@ namespace AlviTor
                 }
                 catch (Exception ex)
                 {
-                    Utility.LogException(Resources.ExceptionOnDesktop3, ex);
+                    Utility.LogException(Resources.ExceptionReadingCommonDesktopFolder, ex);
                 }
             }
             catch (Exception ex)
             {
-                Utility.LogException(Resources.ExceptionOnDesktop2, ex);
+                Utility.LogException(Resources.ExceptionReadingDesktopItems, ex);
             }
 
             return items;

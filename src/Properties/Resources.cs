@@ -45,7 +45,7 @@ namespace AlviTor.Properties
         internal const string QueueUpStatus = "Queueing up the drop-down items";
         internal const string QueueUpDesktop = "Queue_Up_Desktop";
         internal const string QueueUpStart = "Queue_Up_Start_Menu";
-        internal const string QueueUpMicrosoftBrowserStatus = "Queue_Up_Special_Folders";
+        internal const string QueueUpSpecialFolders = "Queue_Up_Special_Folders";
         internal const string QueueUpConsolidation = "Queue_Up_Consolidation";
         internal const string QueueUpBrowser = "Queueing up a browser";
         internal const string QueueUpBrowserItems = "Queue_Up_Browser_Items_";
@@ -56,9 +56,9 @@ namespace AlviTor.Properties
         internal const string QueueUpPathShortenerPerformance = "Queue_Up_Path_Shortener";
         internal const string QueueUpEnd = "Drop-down items queued: ";
         internal const string ExceptionCheckingShortcuts = "Exception checking the shortcuts";
-        internal const string ExceptionOnDesktop1 = "Exception reading the desktop folder";
-        internal const string ExceptionOnDesktop2 = "Exception reading the desktop items";
-        internal const string ExceptionOnDesktop3 = "Exception reading the common desktop folder";
+        internal const string ExceptionReadingDesktopFolder = "Exception reading the desktop folder";
+        internal const string ExceptionReadingDesktopItems = "Exception reading the desktop items";
+        internal const string ExceptionReadingCommonDesktopFolder = "Exception reading the common desktop folder";
         internal const string CheckingStartMenues = "Exception checking the start menu";
         internal const string CheckingSubFolders = "Exception checking the start menu's sub folders";
     }
