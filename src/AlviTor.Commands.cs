@@ -305,9 +305,9 @@ namespace AlviTor
 				try
 				{
 
-					string SearchDisplayType = string.Empty;
-					string ArgumentType = string.Empty;
-					string originalStr = SplitCommand(ref path, ref SearchDisplayType, ref ArgumentType, Arguments.FirstSpace);
+					string fileName = string.Empty;
+					string arguments = string.Empty;
+					string originalStr = SplitCommand(ref path, ref fileName, ref arguments, Arguments.FirstSpace);
 
 					try
 					{
@@ -315,8 +315,8 @@ namespace AlviTor
 						{
 							path = Utility.ConvertURLToFile(originalStr);
 							originalStr = path;
-							SearchDisplayType = path;
-							ArgumentType = string.Empty;
+							fileName = path;
+							arguments = string.Empty;
 						}
 					}
 					catch { }
@@ -324,25 +324,25 @@ namespace AlviTor
 
 					try
 					{
-						Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-						AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+						Utility.ExecuteFile(fileName.Trim(), arguments, newWindow);
+						AddStringToAutoCompleteCollection(originalStr, fileName, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 					}
 					catch
 					{
 						try
 						{
 							path = originalStr;
-							originalStr = SplitCommand(ref path, ref SearchDisplayType, ref ArgumentType, Arguments.RegEx);
-							Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-							AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+							originalStr = SplitCommand(ref path, ref fileName, ref arguments, Arguments.RegEx);
+							Utility.ExecuteFile(fileName.Trim(), arguments, newWindow);
+							AddStringToAutoCompleteCollection(originalStr, fileName, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 
 						}
 						catch
 						{
 							path = originalStr;
-							originalStr = SplitCommand(ref path, ref SearchDisplayType, ref ArgumentType, Arguments.Executable);
-							Utility.ExecuteFile(SearchDisplayType.Trim(), ArgumentType, newWindow);
-							AddStringToAutoCompleteCollection(originalStr, SearchDisplayType, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
+							originalStr = SplitCommand(ref path, ref fileName, ref arguments, Arguments.Executable);
+							Utility.ExecuteFile(fileName.Trim(), arguments, newWindow);
+							AddStringToAutoCompleteCollection(originalStr, fileName, URLType.Path, DisplayCommand.DisplayShortCommandStoreShortCommand);
 						}
 					}
 
