@@ -9,7 +9,7 @@ namespace App.Browsers
     {
         #region Private Instance Variables        
 
-        private FileWriteTracker _fileDateSizeChecker;
+        private FileWriteTracker _fileWriteTracker;
         private string _placesLocation;
 
         #endregion
@@ -21,7 +21,7 @@ namespace App.Browsers
             this.ExecutablePath = this.GetExecutablePath();
             this.BrowserType = StringTable.GetString(66003);
             this.PlacesLocation = GetPlacesLocation();
-            this._fileDateSizeChecker = new FileWriteTracker(PlacesLocation);
+            this._fileWriteTracker = new FileWriteTracker(PlacesLocation);
             Populate();
         }
 
@@ -44,7 +44,7 @@ namespace App.Browsers
         {
             get
             {
-                return this._fileDateSizeChecker.IsFileWriteDateTimeNewer();
+                return this._fileWriteTracker.IsFileWriteDateTimeNewer();
             }
             set
             {
