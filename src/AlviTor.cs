@@ -199,7 +199,7 @@ public partial class AlviTor : BandObject {
 		catch (ConfigurationErrorsException ex) {
 			try {
 				Utility.LogException(StringTable.GetString(10836), ex, true);
-				string filename = ((ConfigurationErrorsException)(ex.InnerException ?? ex)).Filename;
+				string filename = ((ex.InnerException as ConfigurationErrorsException) ?? ex).Filename;
 				MessageDialog.Show(StringTable.GetString(10963), StringTable.GetString(11639), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				Utility.HandleCorruptConfig(filename);
 			}

@@ -35,13 +35,15 @@ namespace AlviTor.Tests
             Assert.Equal(plain, ResourceDecoder.DecodeResource(new MemoryStream(new[] { flags }.Concat(data).ToArray())));
         }
 
-        [Fact]
-        public void CorruptSettingsFileIsReportedAndRemovedSoTheNextStartIsClean()
+        [Theory]
+        [InlineData("<configuration><userSettings>")] // cut off between elements
+        [InlineData("<configuration><configSections><sectionGroup name=\"userSettings\" type=\"System.Con")] // cut off inside an attribute
+        public void CorruptSettingsFileIsReportedAndRemovedSoTheNextStartIsClean(string damaged)
         {
             Settings.Default.Donated = false;
             Settings.Default.Save();
             string file = Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories).Single();
-            File.WriteAllText(file, "<configuration><userSettings>");
+            File.WriteAllText(file, damaged);
             Settings.Default.Reload();
             string seen = null;
             TestHost.AnswerNextMessage(DialogResult.OK, text => seen = text);
