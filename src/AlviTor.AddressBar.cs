@@ -250,7 +250,10 @@ namespace AlviTor
                             this.LinkListItem(null, null);
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        Utility.LogException("Unable to open the typed address", ex);
+                    }
                 }
                 else
                 {

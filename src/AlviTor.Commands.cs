@@ -36,12 +36,14 @@ namespace AlviTor
 			new RegistryPermission(PermissionState.Unrestricted).Assert();
 			try
 			{
-				RegistryKey userKey = Registry.CurrentUser.CreateSubKey(@"Software\Talmedor Technologies\alviTor");
-				RegistryKey rk = userKey.OpenSubKey(keyName);
-				if (null != rk)
+				using (RegistryKey userKey = Registry.CurrentUser.CreateSubKey(@"Software\Talmedor Technologies\alviTor"))
+				using (RegistryKey rk = userKey.OpenSubKey(keyName))
 				{
-					value = (string)rk.GetValue("");
-					result = true;
+					if (null != rk)
+					{
+						value = (string)rk.GetValue("");
+						result = true;
+					}
 				}
 			}
 			catch
@@ -53,12 +55,14 @@ namespace AlviTor
 			{
 				try
 				{
-					RegistryKey HKLM = Registry.LocalMachine.CreateSubKey(@"Software\Talmedor Technologies\alviTor");
-					RegistryKey rk = HKLM.OpenSubKey(keyName);
-					if (null != rk)
+					using (RegistryKey HKLM = Registry.LocalMachine.CreateSubKey(@"Software\Talmedor Technologies\alviTor"))
+					using (RegistryKey rk = HKLM.OpenSubKey(keyName))
 					{
-						value = (string)rk.GetValue("");
-						result = true;
+						if (null != rk)
+						{
+							value = (string)rk.GetValue("");
+							result = true;
+						}
 					}
 				}
 				catch
@@ -348,8 +352,9 @@ namespace AlviTor
 
 					return true;
 				}
-				catch
+				catch (Exception ex)
 				{
+					Utility.LogException("musitmecolon", ex);
 				}
 
 				return false;

@@ -332,12 +332,22 @@ namespace AlviTor
         }
 
         /// <summary>
-        /// Shows the print preview of the keyword grid.
+        /// Shows the print dialog and, once a printer is chosen, the print preview of the keyword grid.
         /// </summary>
         /// <param name="dialog">The dialog.</param>
         private void PrintGridPreview(object dialog)
         {
             GridPrintSettings printSettings = new GridPrintSettings();
+            using (PrintDialog printDialog = (PrintDialog)dialog)
+            {
+                if (printDialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+
+                printSettings.PrinterSettings = printDialog.PrinterSettings;
+            }
+
             printSettings.Title = "IPC_BOOKMARKLET_HEADER_PRINT";
             printSettings.TitleFormat = StringFormatFlags.LineLimit | StringFormatFlags.NoClip;
             printSettings.SetHeaderOnEveryPage = true;

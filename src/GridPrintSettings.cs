@@ -22,6 +22,7 @@ namespace AlviTor
         public StringAlignment HeaderAlignment { get; set; }
         public StringFormatFlags CellFormatting { get; set; }
         public Icon HeaderIcon { get; set; }
+        public PrinterSettings PrinterSettings { get; set; }
 
         /// <summary>
         /// Shows the print preview of the grid; without a printer (as under Mono here) the pages are drawn on images.
@@ -30,7 +31,7 @@ namespace AlviTor
         {
             this.grid = grid;
             this.nextRow = this.pageNumber = 0;
-            using (PrintDocument document = new PrintDocument { DocumentName = this.Title })
+            using (PrintDocument document = new PrintDocument { DocumentName = this.Title, PrinterSettings = this.PrinterSettings })
             {
                 if (document.PrinterSettings.IsValid)
                 {

@@ -153,6 +153,12 @@ namespace AlviTor.Tests
                 Timer closer = new Timer { Interval = 50 };
                 closer.Tick += delegate
                 {
+                    Form print = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Print");
+                    if (print != null)
+                    {
+                        print.AcceptButton.PerformClick();
+                    }
+
                     Form preview = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "Print Preview");
                     if (preview != null)
                     {
